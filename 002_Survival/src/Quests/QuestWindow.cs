@@ -9,7 +9,7 @@ namespace Quests {
 	/// <summary>
 	/// Shows one quest with its rewards; closing either claims a finished quest or starts it.
 	/// </summary>
-	public class QuestWindow : AbstractWindowManager {
+	public class QuestWindow : AbstractWindowManager, Acme.Gui.Interfaces.IOpen<string> {
 		private readonly QuestWindowView _view;
 		private readonly Items _db;
 		private readonly Acme.Gui.Signals.OnBack _onBack;

@@ -69,6 +69,11 @@ namespace Survival.Views {
             }
         }
 
+        public void HasInternet() {
+            _noInternet.DOKill();
+            _noInternet.Deactivate();
+        }
+
         /// <summary>
         /// onComplete is hooked to both the panel fade and the sequence, so it is invoked twice.
         /// </summary>

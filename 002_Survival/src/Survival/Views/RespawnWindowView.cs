@@ -2,7 +2,6 @@ using System;
 using Acme.Gui.Abstractions;
 using Acme.Helpers;
 using DG.Tweening;
-using MoreMountains.NiceVibrations;
 using Survival.Widgets;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using Acme.Gui.Abstractions;
 using Acme.Helpers;
 using DG.Tweening;
-using MoreMountains.NiceVibrations;
 using Survival.Models;
 using Survival.Widgets;
 using UnityEngine;

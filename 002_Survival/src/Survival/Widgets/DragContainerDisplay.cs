@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Acme.Helpers;
-using Survival.Containers;
-using Survival.Containers.Models;
+using Containers;
+using Containers.Models;
 using UnityEngine;
 using Zenject;
 

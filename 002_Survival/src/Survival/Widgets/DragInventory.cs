@@ -1,10 +1,9 @@
 using System;
 using Acme.Gui.Abstractions;
-using Survival.Containers;
+using Containers;
 using Survival.Controllers;
-using Survival.Widgets.Other;
+using Other;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 namespace Survival.Widgets
 {

@@ -1,6 +1,7 @@
+using Acme.Helpers;
 using Acme.Gui.Abstractions;
 using Acme.Gui.Interfaces;
-using Survival.Widgets.Other;
+using Other;
 using UnityEngine;
 
 namespace Survival.Widgets

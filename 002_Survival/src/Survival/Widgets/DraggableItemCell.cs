@@ -1,7 +1,7 @@
 using System;
 using JetBrains.Annotations;
-using Survival.Containers;
-using Survival.Widgets.Other;
+using Containers;
+using Other;
 using UnityEngine;
 using Acme.Helpers;
 using Zenject;

@@ -53,6 +53,12 @@ namespace Survival.Widgets
 			_widget.DoAlpha(1f, 0.5f);
 		}
 
+		private void Hide()
+		{
+			_widget.DOKill();
+			_widget.DoAlpha(0f, 0.5f).OnComplete(() => _widget.Deactivate());
+		}
+
 		private void Highlight()
 		{
 			// No shake is started while a tween on the widget is still running, so shakes do not

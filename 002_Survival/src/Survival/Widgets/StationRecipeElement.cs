@@ -1,3 +1,4 @@
+using Other;
 using Survival.Models;
 using UnityEngine;
 
@@ -21,11 +22,14 @@ namespace Survival.Widgets
 		private UILabel _quantity;
 
 		/// <summary>
-		/// Draws nothing; the fields above stay as set in the scene.
+		/// Shows the first consumed and the first resulting item with their amounts.
 		/// </summary>
 		public void Set(Things.Models.Ingredient[] consumes, Things.Models.Ingredient[] results)
 		{
-			
+			UISupport.SetSprite(_consume, consumes[0].Item.Icon);
+			_amount.text = consumes[0].Amount.ToString();
+			UISupport.SetSprite(_result, results[0].Item.Icon);
+			_quantity.text = results[0].Amount.ToString();
 		}
 	}
 }

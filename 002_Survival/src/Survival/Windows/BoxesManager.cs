@@ -36,7 +36,7 @@ namespace Survival.Windows
         private readonly Box _prefab;
         private readonly IDataService _service;
         private readonly AdSdk _adSdk;
-        private readonly StatisticsManager _statisticsManager;
+        private readonly global::Statistics.StatisticsManager _statisticsManager;
 
         private readonly List<Box> _boxes = new List<Box>();
         private List<int> _analyticsEvent = new List<int>();
@@ -45,7 +45,7 @@ namespace Survival.Windows
 
         public BoxesManager(LevelManager levelManager, Items db, BoxesView view, Settings settings,
             Box prefab, PaidAdvertise advertise, RegularAdvertise regularAdvertise, BannerController banner,  
-            IDataService service, AdSdk adSdk,StatisticsManager statisticsManager) : base(view)
+            IDataService service, AdSdk adSdk,global::Statistics.StatisticsManager statisticsManager) : base(view)
         {
             _levelManager = levelManager;
             _db = db;

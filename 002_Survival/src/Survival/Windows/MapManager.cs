@@ -35,7 +35,7 @@ namespace Survival.Windows
             }
         }
 
-        private readonly StatisticsManager _statisticsManager;
+        private readonly global::Statistics.StatisticsManager _statisticsManager;
 
         private readonly LevelManager _levelManager;
 
@@ -54,7 +54,7 @@ namespace Survival.Windows
         private const string _instagramUrl = "https://www.instagram.com/example_game/?hl=en";
 
         [Inject]
-        public MapManager(StatisticsManager statisticsManager, LevelManager levelManager, MapView view,
+        public MapManager(global::Statistics.StatisticsManager statisticsManager, LevelManager levelManager, MapView view,
             BannerController banner,
             Transitions transitions, AdSdk adSdk, IDataService service, LocalizationManager localization) : base(view)
         {

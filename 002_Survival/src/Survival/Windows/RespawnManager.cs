@@ -43,7 +43,7 @@ namespace Survival.Windows
         private readonly PaidAdvertise _advertise;
         private readonly LevelManager _levelManager;
         private readonly AdSdk _adSdk;
-        private readonly StatisticsManager _statisticsManager;
+        private readonly global::Statistics.StatisticsManager _statisticsManager;
         private readonly BannerController _banner;
 
         private SaveGameManager.PlayerJson _player;
@@ -52,7 +52,7 @@ namespace Survival.Windows
         private int _deathCount;
 
         public RespawnManager(RespawnWindowView view, Transitions transitions, IDataService dataService,
-            LocalizationManager localization, RegularAdvertise regularAdvertise, StatisticsManager statisticsManager, BannerController banner, PaidAdvertise advertise, LevelManager levelManager,
+            LocalizationManager localization, RegularAdvertise regularAdvertise, global::Statistics.StatisticsManager statisticsManager, BannerController banner, PaidAdvertise advertise, LevelManager levelManager,
             AdSdk adSdk)
             : base(view)
         {

@@ -67,6 +67,12 @@ namespace Survival.Views.Panels
         // Tutorial //
         private bool _listenStep;
 
+        private void Awake()
+        {
+            _stick = _joystickMove.GetComponent<Stick>();
+            LookTouchpad = _joystickLook.GetComponent<Touchpad>();
+        }
+
         /// <summary>
         /// Each touch handler clears itself on first use, so the move and look steps are reported
         /// once per listen.

@@ -1,0 +1,10 @@
+namespace Quests.Enums
+{
+    public enum QuestState
+    {
+        NotStarted,
+        Started,
+        Finished,
+        Closed
+    }
+}

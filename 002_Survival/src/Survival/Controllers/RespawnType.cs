@@ -1,0 +1,9 @@
+namespace Survival.Controllers
+{
+    public enum RespawnType
+    {
+        NewGame,
+        Dublon,
+        Video
+    }
+}

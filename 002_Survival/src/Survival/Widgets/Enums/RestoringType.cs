@@ -1,0 +1,8 @@
+namespace Survival.Widgets.Enums
+{
+	public enum RestoringType
+	{
+		Hunger,
+		Thirst
+	}
+}

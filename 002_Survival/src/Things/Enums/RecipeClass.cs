@@ -1,0 +1,10 @@
+namespace Things.Enums
+{
+    public enum RecipeClass
+    {
+        Tools,
+        Weapons,
+        Food,
+        Building
+    }
+}

@@ -1,0 +1,144 @@
+// Stand-in for the Unity engine (UnityEngine): Camera (plain orthographic screen mapping), Ray, Plane and Bounds.
+using System;
+
+namespace UnityEngine
+{
+    // Screen mapping: one world unit per pixel, the screen centre at the camera's x and y, rotation ignored.
+    public class Camera : Behaviour
+    {
+        private float? _aspect;
+
+        public bool orthographic = true;
+        public float orthographicSize = 1f;
+        public float nearClipPlane = 0.3f;
+        public float farClipPlane = 1000f;
+
+        // The first camera in the scene tagged MainCamera, else the first camera.
+        public static Camera main
+        {
+            get
+            {
+                Camera first = null;
+                foreach (var c in Engine.SceneComponents(false))
+                {
+                    if (c is Camera cam && cam.enabled)
+                    {
+                        if (cam.CompareTag("MainCamera")) return cam;
+                        if (first == null) first = cam;
+                    }
+                }
+                return first;
+            }
+        }
+
+        public float aspect
+        {
+            get { return _aspect ?? (float)Screen.width / Screen.height; }
+            set { _aspect = value; }
+        }
+
+        public int pixelWidth => Screen.width;
+        public int pixelHeight => Screen.height;
+
+        public Ray ScreenPointToRay(Vector3 screen)
+        {
+            var p = transform.position;
+            return new Ray(new Vector3(p.x + screen.x - Screen.width / 2f, p.y + screen.y - Screen.height / 2f, p.z), transform.forward);
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 screen)
+        {
+            var p = transform.position;
+            return new Vector3(p.x + screen.x - Screen.width / 2f, p.y + screen.y - Screen.height / 2f, p.z + screen.z);
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 world)
+        {
+            var p = transform.position;
+            return new Vector3(world.x - p.x + Screen.width / 2f, world.y - p.y + Screen.height / 2f, world.z - p.z);
+        }
+    }
+
+    public struct Ray
+    {
+        private Vector3 _origin;
+        private Vector3 _direction;
+
+        public Ray(Vector3 origin, Vector3 direction)
+        {
+            _origin = origin;
+            _direction = direction.normalized;
+        }
+
+        public Vector3 origin
+        {
+            get { return _origin; }
+            set { _origin = value; }
+        }
+
+        public Vector3 direction
+        {
+            get { return _direction; }
+            set { _direction = value.normalized; }
+        }
+
+        public Vector3 GetPoint(float distance) => _origin + _direction * distance;
+
+        public override string ToString() => $"Origin: {_origin}, Dir: {_direction}";
+    }
+
+    public struct Plane
+    {
+        private Vector3 _normal;
+        private float _distance;
+
+        public Plane(Vector3 inNormal, Vector3 inPoint)
+        {
+            _normal = inNormal.normalized;
+            _distance = -Vector3.Dot(_normal, inPoint);
+        }
+
+        public Plane(Vector3 inNormal, float d)
+        {
+            _normal = inNormal.normalized;
+            _distance = d;
+        }
+
+        public Vector3 normal => _normal;
+        public float distance => _distance;
+
+        public float GetDistanceToPoint(Vector3 point) => Vector3.Dot(_normal, point) + _distance;
+
+        public bool Raycast(Ray ray, out float enter)
+        {
+            float vdot = Vector3.Dot(ray.direction, _normal);
+            float ndot = -Vector3.Dot(ray.origin, _normal) - _distance;
+            if (Math.Abs(vdot) < 1E-06f)
+            {
+                enter = 0f;
+                return false;
+            }
+            enter = ndot / vdot;
+            return enter > 0f;
+        }
+    }
+
+    public struct Bounds
+    {
+        public Vector3 center;
+        public Vector3 size;
+
+        public Bounds(Vector3 center, Vector3 size)
+        {
+            this.center = center;
+            this.size = size;
+        }
+
+        public Vector3 extents => size * 0.5f;
+        public Vector3 min => center - extents;
+        public Vector3 max => center + extents;
+
+        public bool Contains(Vector3 p) =>
+            p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
+    }
+}
