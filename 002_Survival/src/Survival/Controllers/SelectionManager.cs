@@ -92,7 +92,8 @@ namespace Survival.Controllers
         {
             var source = _storage.Cells[_index];
             var target = storage.Cells[index];
-            if (source != target && Allows(_putFilter, target, index, storage))
+            // The selected cell may have been emptied meanwhile (by a craft, say): then nothing moves.
+            if (source != target && source.Thing != null && Allows(_putFilter, target, index, storage))
                 Move(source, target);
 
             Deselect();
