@@ -19,7 +19,7 @@ namespace Tests.Acme
 
         public GuiTests()
         {
-            _container = Scenes.Context(typeof(ManagerInstaller), typeof(GuiInstaller));
+            _container = Contexts.Context(typeof(ManagerInstaller), typeof(GuiInstaller));
             _container.BindInstance(_log);
             _container.Bind<Map>().AsSingle();
             _container.Bind<Settings>().AsSingle();

@@ -7,7 +7,7 @@ using Zenject;
 namespace Tests
 {
     // A fresh engine and a scene context running the given installers, as a scene would.
-    public static class Scenes
+    public static class Contexts
     {
         public static DiContainer Context(params System.Type[] installers)
         {
