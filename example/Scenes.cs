@@ -92,6 +92,7 @@ namespace Example
         private static void Game(GameInstaller installer)
         {
             var box = Placeholder.Create<Box>("Box");
+            box.gameObject.AddComponent<UIWidget>();
             Curves(box);
             Engine.Asset(box.gameObject);
             Inspector.Set(installer, "_boxPrefab", box);
@@ -105,10 +106,15 @@ namespace Example
                 Placeholder.Create<UILabel>("name", element.transform);
                 Placeholder.Create<UILabel>("value", element.transform);
             }
-            Slots<LeaderEntry>(statistics, "_leadersList", 10);
+            foreach (var row in Slots<LeaderEntry>(statistics, "_leadersList", 10))
+            {
+                row.gameObject.AddComponent<UIWidget>();
+            }
             Window<StatisticsSimpleView>().gameObject.AddComponent<UIPanel>();
             Window<RespawnWindowView>().gameObject.AddComponent<UIPanel>();
-            Window<BoxesView>().gameObject.AddComponent<UIPanel>();
+            var boxes = Window<BoxesView>();
+            boxes.gameObject.AddComponent<UIPanel>();
+            Inspector.Get<GameObject>(boxes, "_restart").AddComponent<UISprite>();
             Slots<RewardIcon>(Window<QuestWindowView>(), "_rewards", 3);
             Window<RestoreView>();
             Window<RecipesWindowView>();

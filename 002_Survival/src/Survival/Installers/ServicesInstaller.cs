@@ -24,7 +24,7 @@ namespace Survival.Installers
             Container.Bind<BannerController>().AsSingle();
             Container.Bind<Leaderboard>().AsSingle();
             Container.DeclareSignal<StatisticsInc>();
-            Container.Bind<global::Statistics.StatisticsManager>().AsSingle();
+            Container.Bind<global::Statistics.StatisticsManager>().AsSingle().NonLazy();
             Container.Bind<AudioPlayer>().FromComponentInHierarchy().AsSingle();
         }
     }

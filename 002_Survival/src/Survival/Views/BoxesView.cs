@@ -78,6 +78,7 @@ namespace Survival.Views {
         /// onComplete is hooked to both the panel fade and the sequence, so it is invoked twice.
         /// </summary>
         public override void Show(Action onComplete) {
+            gameObject.SetActive(true);
             var panel = GetComponent<UIPanel>();
             panel.alpha = 0f;
             panel.DoAlpha(1f, 0.3f).OnComplete(onComplete.Invoke).SetDelay(0.4f);

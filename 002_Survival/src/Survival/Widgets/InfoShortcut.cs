@@ -61,9 +61,9 @@ namespace Survival.Widgets
 
 		private void Highlight()
 		{
-			// No shake is started while a tween on the widget is still running, so shakes do not
-			// pile up.
-			if (!DOTween.IsTweening(_widget))
+			// No shake is started while one is still running on the widget's transform, so shakes
+			// do not pile up.
+			if (!DOTween.IsTweening(_widget.transform))
 			{
 				_widget.transform.DOShakePosition(1f, 1f, 10, 90f);
 			}

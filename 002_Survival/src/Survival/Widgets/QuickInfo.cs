@@ -61,7 +61,7 @@ namespace Survival.Widgets
             _count.text = count.ToString();
             // Weight is formatted with one optional decimal and a kg suffix, so 2.5 shows as "2.5
             // kg." and 3 as "3 kg.".
-            _weight.text = weight.ToString("0.# kg.");
+            _weight.text = weight.ToString("0.# 'kg.'");
             _left.Label(left);
             _right.Label(right);
         }

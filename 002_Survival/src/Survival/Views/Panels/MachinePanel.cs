@@ -21,6 +21,12 @@ namespace Survival.Views.Panels
         [SerializeField]
         private SimpleButton _speedUp;
 
+        public override void ContainerRegister()
+        {
+            base.ContainerRegister();
+            _containers.Add("Output", new Container(_cellInputPrefab, _gridInput));
+        }
+
         public void Listen(string headerLable, Action onSpeedUp, Action onCollect, DragItem dragItem)
         {
             Listen(headerLable, onCollect, dragItem);

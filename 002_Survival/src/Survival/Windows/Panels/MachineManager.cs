@@ -139,15 +139,13 @@ namespace Survival.Windows.Panels
             {
                 if (cell.Thing == null) 
                 { 
-                    return; 
+                    break; 
                 }
 
                 _container.Put(cell.Thing.Uid, cell.Quantity);
                 cell.Reset();
             }
 
-            // The selection refresh runs only when the loop finds no empty cell and ends on its
-            // own.
             _selection.Refresh();
             return;
         }
