@@ -9,9 +9,6 @@ namespace UnityEngine
         private float? _aspect;
 
         public bool orthographic = true;
-        public float orthographicSize = 1f;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
 
         // The first camera in the scene tagged MainCamera, else the first camera.
         public static Camera main
@@ -37,8 +34,6 @@ namespace UnityEngine
             set { _aspect = value; }
         }
 
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
 
         public Ray ScreenPointToRay(Vector3 screen)
         {
@@ -107,7 +102,6 @@ namespace UnityEngine
         public Vector3 normal => _normal;
         public float distance => _distance;
 
-        public float GetDistanceToPoint(Vector3 point) => Vector3.Dot(_normal, point) + _distance;
 
         public bool Raycast(Ray ray, out float enter)
         {

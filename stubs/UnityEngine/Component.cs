@@ -87,8 +87,6 @@ namespace UnityEngine
 
         public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, routine);
 
-        public void StopAllCoroutines() => Coroutines.StopAll(this);
 
-        public static void print(object message) => Debug.Log(message);
     }
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
         public readonly Dictionary<string, bool> Bools = new Dictionary<string, bool>();
 
         public void SetTrigger(string name) => Triggers.Add(name);
-        public void ResetTrigger(string name) => Triggers.Remove(name);
         public void SetBool(string name, bool value) => Bools[name] = value;
         public bool GetBool(string name) => Bools.TryGetValue(name, out var v) && v;
     }
@@ -25,7 +24,6 @@ namespace UnityEngine
         public readonly List<AudioClip> Played = new List<AudioClip>();
         public AudioClip clip;
         public float volume = 1f;
-        public bool mute;
 
         public void PlayOneShot(AudioClip clip) => Played.Add(clip);
         public void PlayOneShot(AudioClip clip, float volumeScale) => Played.Add(clip);
@@ -46,7 +44,6 @@ namespace UnityEngine
         }
 
         public string text => _text;
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(_text);
         public override string ToString() => _text;
     }
 

@@ -44,8 +44,6 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) => Console.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
         public static void LogError(object message, Object context) => Console.WriteLine("Error: " + message);
-        public static void LogException(Exception exception) => Console.WriteLine("Exception: " + exception);
-        public static void LogFormat(string format, params object[] args) => Console.WriteLine(format, args);
     }
 
     public static class Random

@@ -85,7 +85,7 @@ namespace Tests.Survival
         }
 
         [Fact]
-        public void S4_Statistics_score_and_slice_with_you_then_next_clears_and_opens_boxes()
+        public void StatisticsScoreAndSliceWithYouThenNextClearsAndOpensBoxes()
         {
             Game(0, "Wood 5", "Stone 3");
             foreach (var earlier in new[] { 20, 15, 3 })
@@ -120,7 +120,7 @@ namespace Tests.Survival
         }
 
         [Fact]
-        public void S4_Every_loaded_score_higher_puts_you_in_the_last_row()
+        public void EveryLoadedScoreHigherPutsYouInTheLastRow()
         {
             Game(0);
             for (var score = 101; score <= 111; score++)
@@ -139,7 +139,7 @@ namespace Tests.Survival
         }
 
         [Fact]
-        public void S5_Short_statistics_show_three_values_and_reason_then_next_opens_respawn()
+        public void ShortStatisticsShowThreeValuesAndReasonThenNextOpensRespawn()
         {
             Game(0);
             Count("player.gameTime", 1799);
@@ -160,7 +160,7 @@ namespace Tests.Survival
         }
 
         [Fact]
-        public void S6_Respawn_for_coins_when_they_cover_the_price_else_the_coin_button_shakes()
+        public void RespawnForCoinsWhenTheyCoverThePriceElseTheCoinButtonShakes()
         {
             var data = Game(140);
             Count("player.death", 3);
@@ -195,7 +195,7 @@ namespace Tests.Survival
         }
 
         [Fact]
-        public void S6_Video_respawn_needs_a_completed_ad_else_the_video_button_shakes()
+        public void VideoRespawnNeedsACompletedAdElseTheVideoButtonShakes()
         {
             var data = Game(0);
             Count("player.death", 2);
@@ -221,7 +221,7 @@ namespace Tests.Survival
         }
 
         [Fact]
-        public void S6_New_game_on_the_first_death_saves_clears_the_flag_and_opens_boxes()
+        public void NewGameOnTheFirstDeathSavesClearsTheFlagAndOpensBoxes()
         {
             var data = Game(500);
             data.SetBool("SaveGameIs", true);
@@ -254,7 +254,7 @@ namespace Tests.Survival
         }
 
         [Fact]
-        public void S7_A_free_box_opens_over_frames_and_restart_saves_its_item_and_loads_game()
+        public void AFreeBoxOpensOverFramesAndRestartSavesItsItemAndLoadsGame()
         {
             var data = Game(0, "Wood 5", "Hook 1", "Stone 3", "Rope 2", "Axe 1", "Spear 1", "Bread 2");
             var player = Saved(data);
@@ -290,7 +290,7 @@ namespace Tests.Survival
         }
 
         [Fact]
-        public void S7_A_video_box_opens_only_after_a_successful_rewarded_ad()
+        public void AVideoBoxOpensOnlyAfterASuccessfulRewardedAd()
         {
             Game(0, "Wood 5", "Stone 3", "Rope 2", "Axe 1", "Spear 1");
             Open<BoxesManager>();
@@ -312,7 +312,7 @@ namespace Tests.Survival
         }
 
         [Fact]
-        public void S7_One_cell_left_takes_the_settings_list_and_a_new_game_keeps_conversions_and_the_newbie_bonus()
+        public void OneCellLeftTakesTheSettingsListAndANewGameKeepsConversionsAndTheNewbieBonus()
         {
             var data = Game(0, "Stone 3", " 0");
             var player = Saved(data);
@@ -337,7 +337,7 @@ namespace Tests.Survival
         }
 
         [Fact]
-        public void S7_Restart_after_a_coin_respawn_loads_map_without_the_bonus_past_four()
+        public void RestartAfterACoinRespawnLoadsMapWithoutTheBonusPastFour()
         {
             var data = Game(0, "Wood 5", "Stone 3");
             var player = Saved(data);
@@ -356,7 +356,7 @@ namespace Tests.Survival
         }
 
         [Fact]
-        public void S7_No_internet_shows_the_notice_and_a_later_click_hides_it()
+        public void NoInternetShowsTheNoticeAndALaterClickHidesIt()
         {
             Game(0, "Wood 5", "Stone 3", "Rope 2", "Axe 1", "Spear 1");
             Application.internetReachability = NetworkReachability.NotReachable;

@@ -44,7 +44,7 @@ namespace Tests
         // Crafting
 
         [Fact]
-        public void Check_needs_every_ingredient_times_quantity_and_the_tool()
+        public void CheckNeedsEveryIngredientTimesQuantityAndTheTool()
         {
             var queue = new CraftingQueue(_inventory, new ItemCrafted());
             var spear = Recipe("Spear");
@@ -60,7 +60,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Apply_takes_the_ingredients_keeps_the_tool_and_gives_the_item()
+        public void ApplyTakesTheIngredientsKeepsTheToolAndGivesTheItem()
         {
             var crafted = new ItemCrafted();
             var fired = 0;
@@ -80,7 +80,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Items_fill_each_recipe_ingredient_with_its_item()
+        public void ItemsFillEachRecipeIngredientWithItsItem()
         {
             var ingredient = Recipe("Bread").Ingredients[0];
 
@@ -91,7 +91,7 @@ namespace Tests
         // Inventory
 
         [Fact]
-        public void Put_stacks_onto_the_same_item_else_takes_the_first_empty_cell()
+        public void PutStacksOntoTheSameItemElseTakesTheFirstEmptyCell()
         {
             _inventory.Put("Wood", 3);
             _inventory.Put("Stone", 1);
@@ -113,7 +113,7 @@ namespace Tests
         // Selection
 
         [Fact]
-        public void Click_selects_a_filled_cell_and_a_second_click_on_it_deselects()
+        public void ClickSelectsAFilledCellAndASecondClickOnItDeselects()
         {
             var selection = new SelectionManager();
             var changes = 0;
@@ -132,7 +132,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Click_moves_the_selected_cell_into_an_empty_cell()
+        public void ClickMovesTheSelectedCellIntoAnEmptyCell()
         {
             var selection = new SelectionManager();
             Fill(_inventory, 0, "Wood", 2);
@@ -147,7 +147,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Click_stacks_onto_the_same_thing_and_swaps_with_another()
+        public void ClickStacksOntoTheSameThingAndSwapsWithAnother()
         {
             var selection = new SelectionManager();
             Fill(_inventory, 0, "Wood", 2);
@@ -168,7 +168,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Filters_refuse_a_selection_and_a_target()
+        public void FiltersRefuseASelectionAndATarget()
         {
             var station = new StationManager(_items).Current;
             var selection = new SelectionManager();
@@ -189,7 +189,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Drag_drops_the_dragged_cell_into_another_storage()
+        public void DragDropsTheDraggedCellIntoAnotherStorage()
         {
             var station = new StationManager(_items).Current;
             var selection = new SelectionManager();
@@ -206,7 +206,7 @@ namespace Tests
         // Station
 
         [Fact]
-        public void Station_turns_its_input_into_the_result_when_the_time_has_passed()
+        public void StationTurnsItsInputIntoTheResultWhenTheTimeHasPassed()
         {
             var station = new StationManager(_items).Current;
             Fill(station.StorageInput, 0, "Wood", 3);
@@ -225,7 +225,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Station_stops_when_its_input_is_taken_away()
+        public void StationStopsWhenItsInputIsTakenAway()
         {
             var station = new StationManager(_items).Current;
             var wood = Fill(station.StorageInput, 0, "Wood", 2);
@@ -241,7 +241,7 @@ namespace Tests
         // Statistics
 
         [Fact]
-        public void Statistics_count_each_increment_and_clear_only_this_life()
+        public void StatisticsCountEachIncrementAndClearOnlyThisLife()
         {
             Engine.Reset();
             var inc = new StatisticsInc();
@@ -265,7 +265,7 @@ namespace Tests
         // Quests
 
         [Fact]
-        public void Quest_start_starts_it_and_done_gives_the_rewards_once()
+        public void QuestStartStartsItAndDoneGivesTheRewardsOnce()
         {
             var signals = new QuestSignals(new QuestStart(), new QuestDone());
             var quests = new QuestManager(signals, new QuestsDatabase(), _inventory);
@@ -287,7 +287,7 @@ namespace Tests
         // Save
 
         [Fact]
-        public void Player_save_survives_a_json_round_trip()
+        public void PlayerSaveSurvivesAJsonRoundTrip()
         {
             var player = new SaveGameManager.PlayerJson
             {
