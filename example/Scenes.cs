@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using Acme.Gui;
 using Acme.Gui.Abstractions;
+using Acme.Joys;
 using Acme.Localization;
 using FloatingButton;
 using LoadLevelManager;
@@ -97,6 +98,10 @@ namespace Example
             Engine.Asset(box.gameObject);
             Inspector.Set(installer, "_boxPrefab", box);
 
+            var hud = Window<HudView>();
+            Inspector.Get<GameObject>(hud, "_joystickMove").AddComponent<Stick>();
+            Inspector.Get<GameObject>(hud, "_joystickLook").AddComponent<Touchpad>();
+            Window<BackpackView>();
             var statistics = Window<StatisticsView>();
             statistics.gameObject.AddComponent<UIPanel>();
             Curves(statistics);
@@ -123,14 +128,16 @@ namespace Example
             Placeholder.Create<Movement>("Player");
             Placeholder.Create<UiPointer>("UiPointer");
             Placeholder.Create<FishingDrawer>("Bobber");
-            var grid = Slots<StatusIcon>(Panel<HudHealthBar>().GetComponentInChildren<StatusGrid>(), "_statuses", 2);
+            var grid = Slots<StatusIcon>(Inspector.Get<HudHealthBar>(hud, "_status").GetComponentInChildren<StatusGrid>(true), "_statuses", 2);
             Inspector.Set(grid[0], "_uid", "Hunger");
             Inspector.Set(grid[1], "_uid", "Thirst");
             Panel<FloatingButtonView>();
             var crafting = Panel<CraftingPanel>();
             crafting.gameObject.AddComponent<UIScrollView>();
+            crafting.gameObject.SetActive(false);
             Slots<CraftResource>(Inspector.Get<CraftItemElement>(crafting, "_recipePrefab"), "_resources", 4);
             var machine = Panel<MachinePanel>();
+            machine.gameObject.SetActive(false);
             var cell = Placeholder.Create<DraggableItemCell>("Cell");
             Engine.Asset(cell.gameObject);
             Inspector.Set(machine, "_cellInputPrefab", cell.gameObject);

@@ -1,4 +1,4 @@
-// Stand-in for Zenject's small types: [Inject], ZenjectException, ILateDisposable, IFactory<T>.
+// Stand-in for Zenject's small types: [Inject], ZenjectException, ILateDisposable, IFactory<T>, ITickable, ILateTickable.
 using System;
 
 namespace Zenject
@@ -23,5 +23,15 @@ namespace Zenject
     public interface IFactory<T>
     {
         T Create();
+    }
+
+    public interface ITickable
+    {
+        void Tick();
+    }
+
+    public interface ILateTickable
+    {
+        void LateTick();
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Zenject's SceneContext: runs a scene's installers, injects the scene, disposes on scene unload.
+// Stand-in for Zenject's SceneContext: runs a scene's installers, injects the scene, ticks each frame, disposes on scene unload.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,6 +12,8 @@ namespace Zenject
         public List<ScriptableObjectInstaller> ScriptableObjectInstallers = new List<ScriptableObjectInstaller>();
 
         private bool _disposed;
+        private ITickable[] _tickables = new ITickable[0];
+        private ILateTickable[] _lateTickables = new ILateTickable[0];
 
         public static SceneContext Current { get; private set; }
 
@@ -36,7 +38,25 @@ namespace Zenject
                 Container.Inject(behaviour);
             }
             Container.ResolveNonLazy();
+            _tickables = Container.Resolve<ITickable[]>();
+            _lateTickables = Container.Resolve<ILateTickable[]>();
             Engine.SceneUnloading += Dispose;
+        }
+
+        private void Update()
+        {
+            foreach (var tickable in _tickables)
+            {
+                tickable.Tick();
+            }
+        }
+
+        private void LateUpdate()
+        {
+            foreach (var tickable in _lateTickables)
+            {
+                tickable.LateTick();
+            }
         }
 
         public void Dispose()

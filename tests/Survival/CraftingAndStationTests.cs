@@ -4,6 +4,7 @@ using System.Linq;
 using Acme.Ad;
 using Acme.Advertising;
 using Acme.Advertising.Enums;
+using Acme.Gui.Controllers;
 using Containers;
 using Containers.Controllers;
 using Example;
@@ -13,6 +14,7 @@ using Survival.Views;
 using Survival.Views.Panels;
 using Survival.Widgets;
 using Survival.Widgets.Craft;
+using Survival.Windows;
 using Survival.Windows.Panels;
 using Things.Models;
 using UnityEngine;
@@ -91,7 +93,7 @@ namespace Tests.Survival
             recipes[1] = axe;
             panel = container.Resolve<CraftingPanel>();
             Inspector.Set(Get<IconTab>(panel, "_tabPrefab"), "_onClickSound", null);
-            container.Resolve<CraftingController>().Listen();
+            container.Resolve<WindowsController>().Window<BackpackManager, string>().Fire("Crafting");
             tabs = Cells<IconTab>(panel, "_tabsContainer");
             cards = Cells<CraftItemElement>(panel, "_recipesContainer");
             return container;
@@ -227,24 +229,21 @@ namespace Tests.Survival
         private MachinePanel _panel;
         private DraggableItemCell[] _cells;
 
-        private MachineManager Start(NetworkReachability internet)
+        private void Start(NetworkReachability internet)
         {
             _container = Game();
             Application.internetReachability = internet;
             _panel = _container.Resolve<MachinePanel>();
             Get<GameObject>(_panel, "_cellInputPrefab").AddComponent<UIWidget>();
-            var machine = _container.Resolve<MachineManager>();
-            machine.Attach(Scenes.Root.transform);
-            machine.Listen();
+            _container.Resolve<WindowsController>().Window<BackpackManager, string>().Fire("Machine");
             Engine.Run(0.1f);
             _cells = Cells<DraggableItemCell>(_panel, "_gridInput");
-            return machine;
         }
 
         [Fact]
         public void StationTakesInputRunsEachSecondSpeedsUpAfterAVideoAndCollects()
         {
-            var machine = Start(NetworkReachability.ReachableViaLocalAreaNetwork);
+            Start(NetworkReachability.ReachableViaLocalAreaNetwork);
             var inventory = _container.Resolve<StackContainer>();
             Assert.Equal(5, _cells.Length);
 
@@ -254,16 +253,14 @@ namespace Tests.Survival
             Assert.Equal("wood 5", Shows(_cells[0]));
 
             Engine.Run(1f);
-            machine.Step();
             Assert.Equal("10", Text(_panel, "jp"));
 
             _container.Resolve<PaidAdvertise>().SetNextResult(AdvertiseResult.Complete);
             Tap(_panel, "_speedUp");
             Assert.Equal("station.boost {\"name\":\"Machine\"}", _container.Resolve<AdSdk>().Events.Last());
-            machine.Step();
+            Engine.Run(0.5f);
             Assert.Equal("", Shows(_cells[3]));
-            Engine.Run(1.1f);
-            machine.Step();
+            Engine.Run(0.6f);
             Assert.Equal("plank 1", Shows(_cells[3]));
             Assert.Equal("0", Text(_panel, "jp"));
 

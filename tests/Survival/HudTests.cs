@@ -77,10 +77,9 @@ namespace Tests.Survival
     public class HudHealthTests : HudTestsBase
     {
         [Fact]
-        public void StepShowsStatusAndRestoreAnswersEachAdResult()
+        public void EachFrameShowsStatusAndRestoreAnswersEachAdResult()
         {
             var c = Game();
-            var hud = c.Resolve<HudHealthManager>();
             var view = c.Resolve<HudHealthBar>();
             var status = c.Resolve<PlayerStatus>();
             var ads = c.Resolve<PaidAdvertise>();
@@ -92,38 +91,40 @@ namespace Tests.Survival
             Engine.Run(0.1f);
 
             status.Health.SetValue(75);
-            hud.Step();
+            Engine.Frame(0.1f);
             Assert.Equal(0.75f, Get<UISlider>(view, "_healthBar").value, 3);
             Assert.Equal(0, ads.PreloadCount);
             Assert.False(Shown(hunger) || Shown(thirst) || Shown(icons[0]));
             status.Hunger.SetValue(60);
-            hud.Step();
+            Engine.Frame(0.1f);
             Assert.Equal(1, ads.PreloadCount);
             Assert.False(Shown(hunger));
             status.Thirst.SetValue(20);
-            hud.Step();
+            Engine.Frame(0.1f);
             Assert.Equal(1, ads.PreloadCount);
             Assert.True(Shown(thirst) && Shown(icons[1]) && !Shown(icons[0]));
             status.Thirst.SetValue(55);
-            hud.Step();
+            Engine.Frame(0.1f);
             Assert.False(Shown(thirst) || Shown(icons[1]));
 
-            hud.Listen();
-            hunger.gameObject.SetActive(true);
-            thirst.gameObject.SetActive(true);
             status.Hunger.SetValue(20);
-            status.Thirst.SetValue(80);
+            status.Thirst.SetValue(30);
+            Engine.Frame(0.1f);
             ads.SetNextResult(AdvertiseResult.Complete);
             Tap(hunger);
             ads.SetNextResult(AdvertiseResult.Complete);
             Tap(thirst);
             Assert.Equal(70, status.Hunger.Value);
-            Assert.Equal(100, status.Thirst.Value);
+            Assert.Equal(80, status.Thirst.Value);
             Assert.Contains("player.status.restore {\"restoretype\":\"Thirst\"}", c.Resolve<AdSdk>().Events);
 
+            status.Hunger.SetValue(20);
+            status.Thirst.SetValue(20);
+            Engine.Frame(0.1f);
             ads.SetNextResult(AdvertiseResult.Error);
             Tap(hunger);
             Assert.True(Shown(c.Resolve<RestoreView>()));
+            Tap(Get<SimpleButton>(c.Resolve<RestoreView>(), "_closeButton"));
 
             Tap(hunger);
             Assert.Equal(2, ads.PreloadCount);
@@ -388,9 +389,7 @@ namespace Tests.Survival
         public void FloatingButtonsFollowTheirMarkersInsideTheScreen()
         {
             var c = Game();
-            var manager = c.Resolve<FloatingButtonManager>();
             var view = c.Resolve<FloatingButtonView>();
-            manager.Listen();
             var clicked = "";
             Func<string, Vector3, FloatingButtonParameters> at = (uid, position) => new FloatingButtonParameters(uid, uid == "far" ? "stone" : "wood", position, 50f);
             var markers = new[] { at("near", new Vector3(0.5f, 0.25f, 10f)), at("far", new Vector3(0f, 0f, 100f)),
@@ -402,7 +401,7 @@ namespace Tests.Survival
             var buttons = view.GetComponentsInChildren<FloatingButton.FloatingButton>(true);
             Assert.Equal("stone", Sprite(buttons[1], "_sprite"));
 
-            manager.LateStep();
+            Engine.Frame(0.02f);
             Assert.Equal(new Vector3(0.5f, 0.25f, 0f), buttons[0].transform.position);
             Assert.False(Shown(buttons[1]));
             Assert.Equal(Edge.x, buttons[2].transform.position.x, 3);
@@ -411,7 +410,7 @@ namespace Tests.Survival
             Tap(buttons[2]);
             Assert.Equal("side", clicked);
             c.Resolve<RemoveButton>().Fire(markers[2]);
-            manager.LateStep();
+            Engine.Frame(0.02f);
             Assert.True(buttons[2] == null);
         }
 

@@ -30,6 +30,7 @@ namespace Tests.Survival
         private readonly WindowsController _windows;
         private readonly QuestWindowView _quest;
         private readonly RestoreView _restore;
+        private readonly HudView _hud;
 
         public QuestAndPopUpTests()
         {
@@ -38,6 +39,7 @@ namespace Tests.Survival
             _windows = _container.Resolve<WindowsController>();
             _quest = _container.Resolve<QuestWindowView>();
             _restore = _container.Resolve<RestoreView>();
+            _hud = _container.Resolve<HudView>();
             _container.Resolve<Pause>().Listen(x => _log.Add("Pause " + x));
             _container.Resolve<TutorialStepDone>().Listen(x => _log.Add("Step " + x));
             var quests = _container.Resolve<QuestSignals>();
@@ -67,13 +69,12 @@ namespace Tests.Survival
         [Fact]
         public void FinishedQuestShowsPickupAndClaimsItsRewardsThenGoesBack()
         {
-            _windows.Window<RestoreManager>().Fire();
             _container.Resolve<QuestManager>().Get("FirstAxe").State = QuestState.Finished;
             _log.Clear();
 
             OpenQuest("FirstAxe");
 
-            Assert.False(_restore.gameObject.activeSelf);
+            Assert.False(_hud.gameObject.activeSelf);
             Assert.Equal("quest_axe", Sprite(_quest, "_icon"));
             Assert.Equal("The first axe", Label(_quest, "_title"));
             Assert.Equal("Craft an axe.", Label(_quest, "_description"));
@@ -83,25 +84,22 @@ namespace Tests.Survival
 
             Assert.True(Tap(_quest, "_accept"));
 
-            Assert.Equal(new[] { "Pause True", "Done FirstAxe", "Pause False", "Pause True" }, _log);
+            Assert.Equal(new[] { "Pause True", "Done FirstAxe", "Pause False" }, _log);
             Assert.Equal(2, Count("Rope"));
             Assert.Equal(3, Count("Stone"));
             Assert.Equal(QuestState.Closed, _container.Resolve<QuestManager>().Get("FirstAxe").State);
             Assert.False(_quest.gameObject.activeSelf);
-            Assert.True(_restore.gameObject.activeSelf);
+            Assert.True(_hud.gameObject.activeSelf);
         }
 
         [Fact]
         public void AnyOtherStateShowsCloseAndStartsTheQuestWithTheTutorialStep()
         {
-            _windows.Window<RestoreManager>().Fire();
-            _log.Clear();
-
             OpenQuest("FirstAxe");
             Assert.False(Tap(_quest, "_accept"));
             Assert.True(Tap(_quest, "_close"));
 
-            Assert.Equal(new[] { "Pause True", "Start FirstAxe", "Step Quest", "Pause False", "Pause True" }, _log);
+            Assert.Equal(new[] { "Pause True", "Start FirstAxe", "Step Quest", "Pause False" }, _log);
             Assert.Equal(QuestState.Started, _container.Resolve<QuestManager>().Get("FirstAxe").State);
             Assert.Equal(0, Count("Rope"));
 
@@ -111,12 +109,11 @@ namespace Tests.Survival
         }
 
         [Fact]
-        public void HealthHudOpensRestoreOnAdErrorAndCloseUnpausesThenGoesBack()
+        public void HealthHudOpensRestoreOnAdErrorAndCloseUnpausesThenGoesBackToTheHud()
         {
-            OpenQuest("Fishing");
-            var hud = _container.Resolve<HudHealthManager>();
-            hud.Listen();
+            _container.Resolve<PlayerStatus>().Hunger.SetValue(20);
             _container.Resolve<PaidAdvertise>().SetNextResult(AdvertiseResult.Error);
+            Engine.Frame(0.1f);
             _log.Clear();
 
             Assert.True(Tap(_container.Resolve<HudHealthBar>(), "_restoreHunger"));
@@ -124,23 +121,19 @@ namespace Tests.Survival
             Assert.True(_restore.gameObject.activeSelf);
             Assert.True(Inspector.Get<GameObject>(_restore, "_noInternet").activeSelf);
             Assert.False(Inspector.Get<SimpleButton>(_restore, "_watchVideoButton").gameObject.activeSelf);
-            Assert.False(_quest.gameObject.activeSelf);
-            Assert.Equal(new[] { "Pause False", "Pause True" }, _log);
+            Assert.False(_hud.gameObject.activeSelf);
+            Assert.Equal(new[] { "Pause True" }, _log);
 
-            _log.Clear();
             Assert.True(Tap(_restore, "_closeButton"));
 
-            // Unpaused first, then the quest window below listens (and pauses) again.
-            Assert.Equal(new[] { "Pause False", "Pause True" }, _log);
+            Assert.Equal(new[] { "Pause True", "Pause False" }, _log);
             Assert.False(_restore.gameObject.activeSelf);
-            Assert.True(_quest.gameObject.activeSelf);
+            Assert.True(_hud.gameObject.activeSelf);
         }
 
         [Fact]
-        public void StationRecipesPopUpListsEachRecipeOverTheWindowBelow()
+        public void StationRecipesPopUpListsEachRecipeOverTheHud()
         {
-            _windows.Window<RestoreManager>().Fire();
-            _log.Clear();
             var station = _container.Resolve<StationManager>().Current;
 
             _windows.Window<RecipesWindowManager, StationInstance>().Fire(station);
@@ -148,22 +141,17 @@ namespace Tests.Survival
             var view = _container.Resolve<RecipesWindowView>();
             Assert.True(view.gameObject.activeSelf);
             Assert.Equal(new[] { "wood 2 > plank 1", "wheat 2 > bread 1" }, Recipes());
-            Assert.True(_restore.gameObject.activeSelf);
-            Assert.True(Tap(_restore, "_closeButton"));
-            Assert.Empty(_log);
+            Assert.True(_hud.gameObject.activeSelf);
 
             Assert.True(Tap(view, "_close"));
 
             Assert.False(view.gameObject.activeSelf);
-            Assert.True(_restore.gameObject.activeSelf);
-            Assert.True(Tap(_restore, "_closeButton"));
-            Assert.Equal(new[] { "Pause False" }, _log);
+            Assert.True(_hud.gameObject.activeSelf);
         }
 
         [Fact]
         public void AShorterRecipeListHidesTheSurplusElements()
         {
-            _windows.Window<RestoreManager>().Fire();
             var station = _container.Resolve<StationManager>().Current;
             var view = _container.Resolve<RecipesWindowView>();
             _windows.Window<RecipesWindowManager, StationInstance>().Fire(station);
@@ -179,8 +167,6 @@ namespace Tests.Survival
         [Fact]
         public void ResearchDonePopUpShowsTheRecipeAndListensOnceFadedIn()
         {
-            _windows.Window<RestoreManager>().Fire();
-            _log.Clear();
             var recipe = _container.Resolve<Items>().Recipes.First(x => x.Uid == "Axe");
             var view = _container.Resolve<ResearchDoneWindow>();
             var panel = view.GetComponent<UIPanel>();
@@ -191,18 +177,14 @@ namespace Tests.Survival
             Assert.Equal("Axe", Label(view, "_name"));
             Assert.Equal("Cuts wood.", Label(view, "_description"));
             Assert.True(Tap(view, "_close"));
-            Assert.True(Tap(_restore, "_closeButton"));
-            Assert.Empty(_log);
 
             Engine.Run(0.4f);
             Assert.Equal(1f, panel.alpha);
-            Assert.True(_restore.gameObject.activeSelf);
             Tap(view, "_close");
             Engine.Run(0.3f);
 
             Assert.Equal(0f, panel.alpha);
-            Assert.True(Tap(_restore, "_closeButton"));
-            Assert.Equal(new[] { "Pause False" }, _log);
+            Assert.True(_hud.gameObject.activeSelf);
         }
 
         [Fact]

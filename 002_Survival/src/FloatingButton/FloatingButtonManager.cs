@@ -57,6 +57,8 @@ namespace FloatingButton {
         }
 
         public void Unlisten() {
+            _listen.Unlisten(OnCreate);
+            _unlisten.Unlisten(OnRemove);
         }
 
         public bool IsPaused => !_view.gameObject.activeInHierarchy;

@@ -1,9 +1,11 @@
+using Acme.Gui;
 using Containers.Controllers;
 using Construct.Model;
 using FloatingButton;
 using FloatingButton.Signals;
 using Quests;
 using Quests.Signals;
+using Spreadsheets.Stepables;
 using Survival.Controllers;
 using Survival.Drawers;
 using Survival.Models;
@@ -22,8 +24,9 @@ using Zenject;
 namespace Survival.Installers
 {
     /// <summary>
-    /// The Game scene: the game's windows, the HUD and backpack controllers with their panels, and the
-    /// game's models and signals. Windows open by their signal, as the gameplay asks for them.
+    /// The Game scene: the HUD window opens first; over it the game's windows and the backpack, with the
+    /// HUD and backpack panels, the stepper, and the game's models and signals. Windows open by their
+    /// signal, as the gameplay asks for them.
     /// </summary>
     public class GameInstaller : MonoInstaller
     {
@@ -54,6 +57,8 @@ namespace Survival.Installers
             Container.Bind<UiPointer>().FromComponentInHierarchy().AsSingle();
             Container.Bind<FishingDrawer>().FromComponentInHierarchy().AsSingle();
 
+            BindWindow<HudView, HudManager>();
+            BindWindow<BackpackView, BackpackManager>();
             BindWindow<StatisticsView, StatisticsManager>();
             Container.Bind<StatisticsManager.Transitions>().AsSingle();
             BindWindow<StatisticsSimpleView, StatisticsSimpleManager>();
@@ -75,6 +80,9 @@ namespace Survival.Installers
             BindPanel<MachinePanel, MachineManager>();
             Container.Bind<MachineManager.Transitions>().AsSingle();
             Container.Bind<DragItem>().FromComponentInHierarchy().AsSingle();
+            Container.BindInterfacesTo<Stepper>().AsSingle();
+
+            Container.Bind<CodePoint<HudManager>>().AsSingle().NonLazy();
         }
 
         private void BindWindow<TView, TWindow>()
