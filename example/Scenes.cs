@@ -33,11 +33,18 @@ namespace Example
         public static SceneContext Build(string name)
         {
             Engine.BeginLoad();
-            var camera = new GameObject("Camera");
+            var camera = new GameObject("Main Camera");
+            camera.tag = "MainCamera";
             camera.transform.position = new Vector3(0f, 0f, -10f);
             camera.AddComponent<Camera>();
-            camera.AddComponent<UICamera>();
             Root = new GameObject("UI Root").AddComponent<UIRoot>();
+            var ui = new GameObject("Camera");
+            ui.transform.SetParent(Root.transform, false);
+            var uiCamera = ui.AddComponent<Camera>();
+            uiCamera.orthographic = true;
+            uiCamera.orthographicSize = 1f;
+            uiCamera.nearClipPlane = -10f;
+            ui.AddComponent<UICamera>();
             Placeholder.Create<AudioPlayer>("Audio");
 
             var context = new GameObject("SceneContext").AddComponent<SceneContext>();
@@ -114,6 +121,7 @@ namespace Example
             foreach (var row in Slots<LeaderEntry>(statistics, "_leadersList", 10))
             {
                 row.gameObject.AddComponent<UIWidget>();
+                Inspector.Set(row, "_selected", Color.red);
             }
             Window<StatisticsSimpleView>().gameObject.AddComponent<UIPanel>();
             Window<RespawnWindowView>().gameObject.AddComponent<UIPanel>();
@@ -126,9 +134,11 @@ namespace Example
             Window<ResearchDoneWindow>().gameObject.AddComponent<UIPanel>();
 
             Placeholder.Create<Movement>("Player");
-            Placeholder.Create<UiPointer>("UiPointer");
+            Inspector.Set(Placeholder.Create<UiPointer>("UiPointer"), "_uiCamera", UICamera.mainCamera);
             Placeholder.Create<FishingDrawer>("Bobber");
-            var grid = Slots<StatusIcon>(Inspector.Get<HudHealthBar>(hud, "_status").GetComponentInChildren<StatusGrid>(true), "_statuses", 2);
+            var statuses = Inspector.Get<HudHealthBar>(hud, "_status").GetComponentInChildren<StatusGrid>(true);
+            Inspector.Set(statuses, "_threshold", 0.3f);
+            var grid = Slots<StatusIcon>(statuses, "_statuses", 2);
             Inspector.Set(grid[0], "_uid", "Hunger");
             Inspector.Set(grid[1], "_uid", "Thirst");
             Panel<FloatingButtonView>();
@@ -139,6 +149,7 @@ namespace Example
             var machine = Panel<MachinePanel>();
             machine.gameObject.SetActive(false);
             var cell = Placeholder.Create<DraggableItemCell>("Cell");
+            cell.gameObject.AddComponent<UIWidget>();
             Engine.Asset(cell.gameObject);
             Inspector.Set(machine, "_cellInputPrefab", cell.gameObject);
             Panel<DragItem>();

@@ -1,4 +1,4 @@
-// Stand-in for NGUI: UIPanel, UIRoot and UIAnchor (state only).
+// Stand-in for NGUI: UIPanel, UIRoot and UIAnchor.
 using UnityEngine;
 
 public class UIPanel : UIRect
@@ -12,9 +12,13 @@ public class UIPanel : UIRect
     }
 }
 
-// The UI's root; its size is the screen's (Screen.width x Screen.height).
+// The UI's root: scales its tree so that one local unit is one pixel under the UI camera (size 1).
 public class UIRoot : MonoBehaviour
 {
+    private void Awake()
+    {
+        transform.localScale = Vector3.one * (2f / Screen.height);
+    }
 }
 
 public class UIAnchor : MonoBehaviour

@@ -1,14 +1,20 @@
-// Stand-in for the Unity engine (UnityEngine): Camera (plain orthographic screen mapping), Ray, Plane and Bounds.
+// Stand-in for the Unity engine (UnityEngine): Camera (plain screen mapping), Ray, Plane and Bounds.
 using System;
 
 namespace UnityEngine
 {
-    // Screen mapping: one world unit per pixel, the screen centre at the camera's x and y, rotation ignored.
+    // Screen mapping, rotation ignored, the screen centre at the camera's x and y: a perspective camera maps one
+    // world unit per pixel at any depth; an orthographic one spans orthographicSize units from the centre to the
+    // top edge (NGUI's UI camera, size 1: the screen is ±aspect by ±1).
     public class Camera : Behaviour
     {
         private float? _aspect;
 
-        public bool orthographic = true;
+        public bool orthographic;
+        public float orthographicSize = 5f;
+        public float nearClipPlane = 0.3f;
+
+        private float UnitsPerPixel => orthographic ? orthographicSize * 2f / Screen.height : 1f;
 
         // The first camera in the scene tagged MainCamera, else the first camera.
         public static Camera main
@@ -37,20 +43,21 @@ namespace UnityEngine
 
         public Ray ScreenPointToRay(Vector3 screen)
         {
-            var p = transform.position;
-            return new Ray(new Vector3(p.x + screen.x - Screen.width / 2f, p.y + screen.y - Screen.height / 2f, p.z), transform.forward);
+            return new Ray(ScreenToWorldPoint(new Vector3(screen.x, screen.y, nearClipPlane)), transform.forward);
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 screen)
         {
             var p = transform.position;
-            return new Vector3(p.x + screen.x - Screen.width / 2f, p.y + screen.y - Screen.height / 2f, p.z + screen.z);
+            var scale = UnitsPerPixel;
+            return new Vector3(p.x + (screen.x - Screen.width / 2f) * scale, p.y + (screen.y - Screen.height / 2f) * scale, p.z + screen.z);
         }
 
         public Vector3 WorldToScreenPoint(Vector3 world)
         {
             var p = transform.position;
-            return new Vector3(world.x - p.x + Screen.width / 2f, world.y - p.y + Screen.height / 2f, world.z - p.z);
+            var scale = UnitsPerPixel;
+            return new Vector3((world.x - p.x) / scale + Screen.width / 2f, (world.y - p.y) / scale + Screen.height / 2f, world.z - p.z);
         }
     }
 

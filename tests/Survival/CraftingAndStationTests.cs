@@ -92,7 +92,6 @@ namespace Tests.Survival
             recipes[0] = recipes[1];
             recipes[1] = axe;
             panel = container.Resolve<CraftingPanel>();
-            Inspector.Set(Get<IconTab>(panel, "_tabPrefab"), "_onClickSound", null);
             container.Resolve<WindowsController>().Window<BackpackManager, string>().Fire("Crafting");
             tabs = Cells<IconTab>(panel, "_tabsContainer");
             cards = Cells<CraftItemElement>(panel, "_recipesContainer");
@@ -234,7 +233,6 @@ namespace Tests.Survival
             _container = Game();
             Application.internetReachability = internet;
             _panel = _container.Resolve<MachinePanel>();
-            Get<GameObject>(_panel, "_cellInputPrefab").AddComponent<UIWidget>();
             _container.Resolve<WindowsController>().Window<BackpackManager, string>().Fire("Machine");
             Engine.Run(0.1f);
             _cells = Cells<DraggableItemCell>(_panel, "_gridInput");

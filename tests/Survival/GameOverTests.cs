@@ -106,6 +106,7 @@ namespace Tests.Survival
             var rows = Inspector.Get<LeaderEntry[]>(view, "_leadersList");
             Assert.Equal(new[] { "1 Player 20", "2 Player 15", "3 YOU 10", "4  0" }, rows.Take(4).Select(Row));
             Assert.Equal("10  0", Row(rows[9]));
+            Assert.Contains("nickname: YOU", Scenes.Describe());
 
             Tap(view, "_next");
             Engine.Run(5f);

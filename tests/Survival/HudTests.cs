@@ -63,6 +63,13 @@ namespace Tests.Survival
 
         protected static bool Shown(Component c) => c.gameObject.activeSelf;
 
+        // The pixel where a point shows: a world one through the main camera, a UI one through the UI camera.
+        protected static string Pixel(Vector3 point, bool ui = false)
+        {
+            var p = (ui ? UICamera.mainCamera : Camera.main).WorldToScreenPoint(point);
+            return Mathf.RoundToInt(p.x) + "," + Mathf.RoundToInt(p.y);
+        }
+
         protected static bool Shown(object owner, string field) => Get<GameObject>(owner, field).activeSelf;
 
         protected static void Tap(Component c) => UICamera.Click(c.gameObject);
@@ -84,7 +91,6 @@ namespace Tests.Survival
             var status = c.Resolve<PlayerStatus>();
             var ads = c.Resolve<PaidAdvertise>();
             var grid = view.GetComponentInChildren<StatusGrid>();
-            Inspector.Set(grid, "_threshold", 0.3f);
             var icons = Get<StatusIcon[]>(grid, "_statuses");
             var hunger = Get<LoadButton>(view, "_restoreHunger");
             var thirst = Get<LoadButton>(view, "_restoreThirst");
@@ -391,9 +397,9 @@ namespace Tests.Survival
             var c = Game();
             var view = c.Resolve<FloatingButtonView>();
             var clicked = "";
-            Func<string, Vector3, FloatingButtonParameters> at = (uid, position) => new FloatingButtonParameters(uid, uid == "far" ? "stone" : "wood", position, 50f);
-            var markers = new[] { at("near", new Vector3(0.5f, 0.25f, 10f)), at("far", new Vector3(0f, 0f, 100f)),
-                at("side", new Vector3(40f, 0f, 0f)), at("behind", new Vector3(0.5f, 0.25f, -20f)) };
+            Func<string, Vector3, FloatingButtonParameters> at = (uid, position) => new FloatingButtonParameters(uid, uid == "far" ? "stone" : "wood", position, 2000f);
+            var markers = new[] { at("near", new Vector3(300f, 200f, 10f)), at("far", new Vector3(0f, 0f, 3000f)),
+                at("side", new Vector3(1500f, 0f, 0f)), at("behind", new Vector3(0.5f, 0.25f, -20f)) };
             foreach (var marker in markers)
             {
                 c.Resolve<AddButton>().Fire(marker, () => clicked = marker.Uid);
@@ -402,7 +408,8 @@ namespace Tests.Survival
             Assert.Equal("stone", Sprite(buttons[1], "_sprite"));
 
             Engine.Frame(0.02f);
-            Assert.Equal(new Vector3(0.5f, 0.25f, 0f), buttons[0].transform.position);
+            Assert.Equal("1260,740", Pixel(markers[0].Position));
+            Assert.Equal("1260,740", Pixel(buttons[0].transform.position, true));
             Assert.False(Shown(buttons[1]));
             Assert.Equal(Edge.x, buttons[2].transform.position.x, 3);
             Assert.Equal(-Edge, (Vector2)buttons[3].transform.position);
@@ -422,9 +429,9 @@ namespace Tests.Survival
             Engine.Frame(0.02f);
             var clicked = false;
             Func<string, Vector3, bool, Marker> at = (uid, position, less) =>
-                new Marker { Uid = uid, Icon = "wood", Position = position, DrawDistance = 20f, Less = less };
-            var markers = new[] { at("nearLess", new Vector3(0.5f, 0.25f, 0f), true), at("farLess", new Vector3(0f, 0f, 40f), true),
-                at("near", Vector3.zero, false), at("far", new Vector3(30f, 0f, 40f), false) };
+                new Marker { Uid = uid, Icon = "wood", Position = position, DrawDistance = 400f, Less = less };
+            var markers = new[] { at("nearLess", new Vector3(300f, 200f, 0f), true), at("farLess", new Vector3(0f, 0f, 500f), true),
+                at("near", Vector3.zero, false), at("far", new Vector3(3000f, 0f, 40f), false) };
             markers[0].OnClick = () => clicked = true;
             foreach (var marker in markers)
             {
@@ -434,13 +441,14 @@ namespace Tests.Survival
             Engine.Frame(0.02f);
             Engine.Frame(0.02f);
             Assert.Equal(new[] { true, false, false, true }, panels.Select(Shown));
+            Assert.Equal("1260,740", Pixel(panels[0].transform.position, true));
             Assert.Equal(Edge.x, panels[3].transform.position.x, 3);
 
-            markers[0].Position = new Vector3(-0.5f, 0f, 0f);
+            markers[0].Position = new Vector3(-300f, 0f, 0f);
             Engine.Frame(0.02f);
-            Assert.Equal(0.5f, panels[0].transform.position.x);
+            Assert.Equal("1260,740", Pixel(panels[0].transform.position, true));
             Engine.Frame(0.02f);
-            Assert.Equal(-0.5f, panels[0].transform.position.x);
+            Assert.Equal("660,540", Pixel(panels[0].transform.position, true));
 
             Tap(panels[0]);
             Assert.True(clicked);
@@ -456,7 +464,8 @@ namespace Tests.Survival
         public void RingShrinksOverTheBobberAndATapInTheZoneSucceeds()
         {
             var c = Game();
-            c.Resolve<FishingDrawer>().transform.position = new Vector3(30f, 40f, 10f);
+            var drawer = c.Resolve<FishingDrawer>();
+            drawer.transform.position = new Vector3(30f, 40f, 10f);
             var bobber = Make<FishingBobber>(c, "Fishing", b =>
             {
                 Get<UISprite>(b, "_uiSprite").height = 200;
@@ -472,7 +481,7 @@ namespace Tests.Survival
             bobber.Activate();
             bobber.StartAnimate();
             Engine.Frame(0.05f);
-            Assert.Equal(new Vector3(30f, 40f, 0f), ring.position);
+            Assert.Equal(Pixel(drawer.transform.position), Pixel(ring.position, true));
             Assert.InRange(ring.localScale.x, 0.51f, 0.99f);
             Tap(tap);
             Assert.Equal(new[] { false }, results);

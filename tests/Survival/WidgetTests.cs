@@ -186,7 +186,6 @@ namespace Tests.Survival
             var view = container.Resolve<StatisticsView>();
             view.gameObject.SetActive(true);
             var rows = F<LeaderEntry[]>(view, "_leadersList");
-            Inspector.Set(rows[1], "_selected", Color.red);
             var entries = new[]
             {
                 new LeaderboardEntry { Position = 4, Nickname = "ann", Score = 300 },

@@ -94,6 +94,7 @@ namespace Survival.Views.Panels {
             var index = 0;
             foreach (var icon in icons) {
                 var obj = Instantiate(_tabPrefab, _tabsContainer, false);
+                _container.InjectGameObject(obj.gameObject);
                 obj.Set(icon);
                 _tabs.Add(obj);
                 index += 1;
