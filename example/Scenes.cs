@@ -32,6 +32,7 @@ namespace Example
         // Builds the named scene and runs its installers; Awake runs after injection, as in Unity.
         public static SceneContext Build(string name)
         {
+            Project();
             Engine.BeginLoad();
             var camera = new GameObject("Main Camera");
             camera.tag = "MainCamera";
@@ -50,7 +51,6 @@ namespace Example
             var context = new GameObject("SceneContext").AddComponent<SceneContext>();
             Install<ManagerInstaller>(context);
             Install<GuiInstaller>(context);
-            Install<LocalizationInstaller>(context);
             Install<ServicesInstaller>(context);
             context.ScriptableObjectInstallers.Add(Atlases());
             if (name == "Map")
@@ -68,6 +68,19 @@ namespace Example
             context.Run();
             Engine.EndLoad();
             return context;
+        }
+
+        // The app's context, made once before the first scene: the localization, kept across scene loads.
+        private static void Project()
+        {
+            if (ProjectContext.Instance != null)
+            {
+                return;
+            }
+
+            var project = new GameObject("ProjectContext").AddComponent<ProjectContext>();
+            project.Installers.Add(project.gameObject.AddComponent<LocalizationInstaller>());
+            project.Run();
         }
 
         private static T Install<T>(SceneContext context) where T : MonoInstaller

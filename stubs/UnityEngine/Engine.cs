@@ -117,7 +117,7 @@ namespace UnityEngine
             SceneUnloading?.Invoke();
             foreach (var go in _objects.ToArray())
             {
-                if (!go._destroyed && go._transform._parent == null && go.InScene) DestroyObject(go);
+                if (!go._destroyed && go._transform._parent == null && go.InScene && !go._kept) DestroyObject(go);
             }
             SceneManager.SetActive(name);
             SceneBuilder?.Invoke(name);

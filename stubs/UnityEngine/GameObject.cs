@@ -16,6 +16,7 @@ namespace UnityEngine
         internal Transform _transform;
         internal bool _activeSelf = true;
         internal bool _asset;
+        internal bool _kept;
         internal bool _dying;
 
         public int layer;

@@ -68,6 +68,9 @@ namespace UnityEngine
 
         public static void DestroyImmediate(Object obj) => Engine.DestroyObject(obj);
 
+        // Kept across scene loads (a root object), as in Unity's DontDestroyOnLoad scene.
+        public static void DontDestroyOnLoad(Object target) => ((target as GameObject) ?? ((Component)target).gameObject)._kept = true;
+
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 
         public static Object FindObjectOfType(Type type)

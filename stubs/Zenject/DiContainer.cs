@@ -1,4 +1,4 @@
-// Stand-in for Zenject's DiContainer: bindings, resolution, constructor/member injection, prefab instantiation.
+// Stand-in for Zenject's DiContainer: bindings, resolution (then the parent's), constructor/member injection, prefab instantiation.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -109,9 +109,19 @@ namespace Zenject
         private readonly List<object> _resolved = new List<object>();
         private readonly List<Type> _context = new List<Type>();
         private readonly HashSet<Type> _constructing = new HashSet<Type>();
+        private readonly List<IDisposable> _views = new List<IDisposable>();
+        private readonly DiContainer _parent;
+
+        public DiContainer(DiContainer parent = null)
+        {
+            _parent = parent;
+        }
 
         // Objects made or handed out by AsSingle/AsCached bindings, in the order they were first resolved.
         internal IEnumerable<object> Resolved => _resolved;
+
+        // Components this container injected that are IDisposable: disposed with their scene.
+        internal IEnumerable<IDisposable> Views => _views;
 
         public BindBuilder<T> Bind<T>()
         {
@@ -181,6 +191,10 @@ namespace Zenject
             for (var type = target.GetType(); type != null && type != typeof(object); type = type.BaseType)
             {
                 chain.Insert(0, type);
+            }
+            if (target is Component && target is IDisposable view && !_views.Contains(view))
+            {
+                _views.Add(view);
             }
             _context.Add(target.GetType());
             try
@@ -287,6 +301,10 @@ namespace Zenject
                 }
                 result = array;
                 return true;
+            }
+            if (_parent != null)
+            {
+                return _parent.TryResolve(type, out result);
             }
             result = null;
             return false;

@@ -1,4 +1,5 @@
-// Stand-in for Zenject's SceneContext: runs a scene's installers, injects the scene, ticks each frame, disposes on scene unload.
+// Stand-in for Zenject's SceneContext: runs a scene's installers (its container a child of the project's), injects the scene,
+// ticks each frame, disposes on scene unload.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,7 +23,7 @@ namespace Zenject
         public void Run()
         {
             Current = this;
-            Container = new DiContainer();
+            Container = new DiContainer(ProjectContext.Instance != null ? ProjectContext.Instance.Container : null);
             foreach (var installer in Installers)
             {
                 Container.Inject(installer);
@@ -75,6 +76,10 @@ namespace Zenject
             foreach (var disposable in resolved.OfType<ILateDisposable>())
             {
                 disposable.LateDispose();
+            }
+            foreach (var view in Container.Views.ToList())
+            {
+                view.Dispose();
             }
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for Zenject's scene search: scene components (inactive too, no assets) through the engine stand-in.
+// Stand-in for Zenject's scene search: scene components (inactive too, no assets, none kept across loads) through the engine stand-in.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,12 +10,17 @@ namespace Zenject
     {
         public static List<MonoBehaviour> MonoBehaviours()
         {
-            return Engine.SceneComponents(true).OfType<MonoBehaviour>().ToList();
+            return Components().OfType<MonoBehaviour>().ToList();
         }
 
         public static Component FindComponent(Type type)
         {
-            return Engine.SceneComponents(true).FirstOrDefault(type.IsInstanceOfType);
+            return Components().FirstOrDefault(type.IsInstanceOfType);
+        }
+
+        private static IEnumerable<Component> Components()
+        {
+            return Engine.SceneComponents(true).Where(c => !c.gameObject.transform.root.gameObject._kept);
         }
     }
 }

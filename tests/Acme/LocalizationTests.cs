@@ -5,6 +5,7 @@ using Acme.Localization.Enums;
 using Acme.Localization.Interfaces;
 using Acme.Localization.Signals;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 using Zenject;
 
@@ -16,8 +17,10 @@ namespace Tests.Acme
         {
             Engine.Reset();
             Application.systemLanguage = system;
+            var project = new GameObject("ProjectContext").AddComponent<ProjectContext>();
+            project.Installers.Add(project.gameObject.AddComponent<LocalizationInstaller>());
+            project.Run();
             var context = new GameObject("SceneContext").AddComponent<SceneContext>();
-            context.Installers.Add(context.gameObject.AddComponent<LocalizationInstaller>());
             context.Run();
             return context.Container;
         }
@@ -80,6 +83,13 @@ namespace Tests.Acme
             container.Resolve<ILocalizationLanguage>().NextLanguage();
             Assert.Equal("Еда", label.text);
             text.Set("Crafting", "Tools");
+            Assert.Equal("Инструменты", label.text);
+
+            // The label's scene unloads: it stops following the app's language.
+            Engine.SceneBuilder = null;
+            SceneManager.LoadScene("Next");
+            Engine.Frame(0.1f);
+            container.Resolve<ILocalizationLanguage>().NextLanguage();
             Assert.Equal("Инструменты", label.text);
         }
     }

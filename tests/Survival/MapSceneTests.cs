@@ -1,8 +1,11 @@
 using Acme.Ad;
 using Acme.Advertising;
 using Acme.Cloud.DataService;
+using Acme.Gui.Controllers;
+using Quests;
 using Example;
 using Survival.Views;
+using Survival.Views.Panels;
 using Survival.Windows;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -89,7 +92,7 @@ namespace Tests.Survival
         }
 
         [Fact]
-        public void SettingsShowAndStoreTheirValuesAndTheLanguageStepsTheLabels()
+        public void SettingsShowAndStoreTheirValuesAndTheLanguageStaysAcrossScenes()
         {
             Engine.Reset();
             var saved = new LocalDataService();
@@ -118,6 +121,14 @@ namespace Tests.Survival
             Assert.Equal("0.75", saved.GetString(PauseManager.SensitivityKey));
             Assert.False(saved.GetBool(PauseManager.VibrationKey, true));
             Assert.False(saved.GetBool(PauseManager.GraphicsKey, true));
+
+            Tap("MapView/game");
+            _container.Resolve<WindowsController>().Window<QuestWindow, string>().Fire("FirstAxe");
+            Assert.Equal("Первый топор", Inspector.Get<UILabel>(_container.Resolve<QuestWindowView>(), "_title").text);
+            SceneManager.LoadScene("Map");
+            Engine.Run(0.5f);
+            Tap("MapView/pause");
+            Assert.Equal("Russian", Inspector.Get<UILabel>(_container.Resolve<PauseView>(), "_languageLabel").text);
         }
     }
 }

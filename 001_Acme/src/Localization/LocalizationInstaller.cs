@@ -5,8 +5,8 @@ using Zenject;
 namespace Acme.Localization
 {
     /// <summary>
-    /// Binds the localization of a scene: the strings file, its languages, the language chosen from the
-    /// system one, and the providers the views use.
+    /// Binds the app's localization, once for its run in the project context: the strings file, its
+    /// languages, the language chosen from the system one, and the providers the views use.
     /// </summary>
     public class LocalizationInstaller : MonoInstaller
     {
