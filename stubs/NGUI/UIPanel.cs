@@ -3,13 +3,6 @@ using UnityEngine;
 
 public class UIPanel : UIRect
 {
-    [SerializeField] private int _depth;
-
-    public int depth
-    {
-        get { return _depth; }
-        set { _depth = value; }
-    }
 }
 
 // The UI's root: scales its tree so that one local unit is one pixel under the UI camera (size 1).

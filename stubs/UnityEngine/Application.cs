@@ -98,11 +98,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) =>
             _values.TryGetValue(key, out var s) && int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out var v) ? v : defaultValue;
 
-        public static void SetFloat(string key, float value) => _values[key] = value.ToString("R", CultureInfo.InvariantCulture);
-
-        public static float GetFloat(string key, float defaultValue = 0f) =>
-            _values.TryGetValue(key, out var s) && float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : defaultValue;
-
         public static void SetString(string key, string value) => _values[key] = value ?? "";
 
         public static string GetString(string key, string defaultValue = "") =>

@@ -28,23 +28,6 @@ namespace UnityEngine
         }
     }
 
-    public class TooltipAttribute : PropertyAttribute
-    {
-        public readonly string tooltip;
-
-        public TooltipAttribute(string tooltip)
-        {
-            this.tooltip = tooltip;
-        }
-    }
-
-    public class SpaceAttribute : PropertyAttribute
-    {
-        public SpaceAttribute(float height = 8f)
-        {
-        }
-    }
-
     public class RangeAttribute : PropertyAttribute
     {
         public readonly float min;
@@ -73,7 +56,6 @@ namespace UnityEngine
     {
         public string menuName { get; set; }
         public string fileName { get; set; }
-        public int order { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -104,11 +86,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ExecuteInEditMode : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class DisallowMultipleComponent : Attribute
     {
     }
 }

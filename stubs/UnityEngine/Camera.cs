@@ -8,8 +8,6 @@ namespace UnityEngine
     // top edge (NGUI's UI camera, size 1: the screen is ±aspect by ±1).
     public class Camera : Behaviour
     {
-        private float? _aspect;
-
         public bool orthographic;
         public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
@@ -34,12 +32,7 @@ namespace UnityEngine
             }
         }
 
-        public float aspect
-        {
-            get { return _aspect ?? (float)Screen.width / Screen.height; }
-            set { _aspect = value; }
-        }
-
+        public float aspect => (float)Screen.width / Screen.height;
 
         public Ray ScreenPointToRay(Vector3 screen)
         {
@@ -72,17 +65,9 @@ namespace UnityEngine
             _direction = direction.normalized;
         }
 
-        public Vector3 origin
-        {
-            get { return _origin; }
-            set { _origin = value; }
-        }
+        public Vector3 origin => _origin;
 
-        public Vector3 direction
-        {
-            get { return _direction; }
-            set { _direction = value.normalized; }
-        }
+        public Vector3 direction => _direction;
 
         public Vector3 GetPoint(float distance) => _origin + _direction * distance;
 
@@ -105,10 +90,6 @@ namespace UnityEngine
             _normal = inNormal.normalized;
             _distance = d;
         }
-
-        public Vector3 normal => _normal;
-        public float distance => _distance;
-
 
         public bool Raycast(Ray ray, out float enter)
         {
@@ -138,8 +119,5 @@ namespace UnityEngine
         public Vector3 extents => size * 0.5f;
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
-
-        public bool Contains(Vector3 p) =>
-            p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
     }
 }

@@ -27,7 +27,6 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip clip) => Played.Add(clip);
         public void PlayOneShot(AudioClip clip, float volumeScale) => Played.Add(clip);
-        public void Play() => Played.Add(clip);
     }
 
     public class TextAsset : Object
@@ -54,6 +53,5 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = Vector2.one;
-        public Vector2 offset;
     }
 }

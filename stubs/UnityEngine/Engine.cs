@@ -20,8 +20,6 @@ namespace UnityEngine
         // Set by the host: builds the named scene after a SceneManager.LoadScene.
         public static Action<string> SceneBuilder;
 
-        public static bool IsLoading => _loadDepth > 0;
-
         public static void BeginLoad() => _loadDepth++;
 
         public static void EndLoad()

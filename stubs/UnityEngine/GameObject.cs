@@ -80,8 +80,6 @@ namespace UnityEngine
             Engine.RefreshTree(this);
         }
 
-        public bool CompareTag(string value) => tag == value;
-
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         public Component AddComponent(Type type)
@@ -204,14 +202,5 @@ namespace UnityEngine
         }
 
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-
-        public static GameObject Find(string name)
-        {
-            foreach (var go in Engine.SceneObjects(false))
-            {
-                if (go.name == name) return go;
-            }
-            return null;
-        }
     }
 }

@@ -57,8 +57,6 @@ namespace UnityEngine
 
         // Min inclusive, max exclusive (as Unity's int Range).
         public static int Range(int min, int max) => max > min ? _random.Next(min, max) : min;
-
-        public static float value => (float)_random.NextDouble();
     }
 
     public static class Input

@@ -18,7 +18,6 @@ namespace Zenject
     internal enum BindScope
     {
         Transient,
-        Cached,
         Single
     }
 
@@ -30,8 +29,6 @@ namespace Zenject
         public BindScope Scope;
         public object Instance;
         public bool NonLazy;
-        public bool HasCached;
-        public object Cached;
     }
 
     public class BindBuilder
@@ -41,12 +38,6 @@ namespace Zenject
         internal BindBuilder(Binding binding)
         {
             Binding = binding;
-        }
-
-        public BindBuilder FromNew()
-        {
-            Binding.Source = BindSource.New;
-            return this;
         }
 
         public BindBuilder FromInstance(object instance)
@@ -65,18 +56,6 @@ namespace Zenject
         public BindBuilder AsSingle()
         {
             Binding.Scope = BindScope.Single;
-            return this;
-        }
-
-        public BindBuilder AsCached()
-        {
-            Binding.Scope = BindScope.Cached;
-            return this;
-        }
-
-        public BindBuilder AsTransient()
-        {
-            Binding.Scope = BindScope.Transient;
             return this;
         }
 
@@ -117,7 +96,7 @@ namespace Zenject
             _parent = parent;
         }
 
-        // Objects made or handed out by AsSingle/AsCached bindings, in the order they were first resolved.
+        // Objects made or handed out by AsSingle bindings, in the order they were first resolved.
         internal IEnumerable<object> Resolved => _resolved;
 
         // Components this container injected that are IDisposable: disposed with their scene.
@@ -316,24 +295,15 @@ namespace Zenject
             {
                 return Create(binding, null);
             }
-            if (binding.Scope == BindScope.Cached && binding.HasCached)
-            {
-                return binding.Cached;
-            }
             object single;
-            if (binding.Scope == BindScope.Single && binding.Source != BindSource.Instance
+            if (binding.Source != BindSource.Instance
                 && _singletons.TryGetValue(binding.Concrete, out single))
             {
                 return single;
             }
             return Create(binding, instance =>
             {
-                if (binding.Scope == BindScope.Cached)
-                {
-                    binding.HasCached = true;
-                    binding.Cached = instance;
-                }
-                else if (binding.Source != BindSource.Instance)
+                if (binding.Source != BindSource.Instance)
                 {
                     _singletons[binding.Concrete] = instance;
                 }

@@ -15,9 +15,6 @@ namespace Zenject
 
     public class ScriptableObjectInstaller : ScriptableObject
     {
-        [Inject]
-        protected DiContainer Container;
-
         public virtual void InstallBindings()
         {
         }

@@ -16,13 +16,10 @@ namespace Zenject
         private ITickable[] _tickables = new ITickable[0];
         private ILateTickable[] _lateTickables = new ILateTickable[0];
 
-        public static SceneContext Current { get; private set; }
-
         public DiContainer Container { get; private set; }
 
         public void Run()
         {
-            Current = this;
             Container = new DiContainer(ProjectContext.Instance != null ? ProjectContext.Instance.Container : null);
             foreach (var installer in Installers)
             {

@@ -74,9 +74,6 @@ namespace Zenject
     {
         private readonly List<Action<TParam1, TParam2>> _listeners = new List<Action<TParam1, TParam2>>();
 
-        public int NumHandlers => _listeners.Count;
-        public bool HasHandler => _listeners.Count > 0;
-
         public void Listen(Action<TParam1, TParam2> listener)
         {
             _listeners.Add(listener);

@@ -140,6 +140,7 @@ namespace Tests.Survival
             inventory.Put("Axe", 1);
             Tap(cards[0], "_craft");
             Assert.Equal(1, Count(container, "Spear"));
+            Assert.Equal(1, Count(container, "Axe"));
         }
     }
 
@@ -260,6 +261,7 @@ namespace Tests.Survival
             Assert.Equal("", Shows(_cells[3]));
             Engine.Run(0.6f);
             Assert.Equal("plank 1", Shows(_cells[3]));
+            Assert.Equal("wood 3", Shows(_cells[0]));
             Assert.Equal("0", Text(_panel, "jp"));
 
             Tap(_panel, "_advertise");

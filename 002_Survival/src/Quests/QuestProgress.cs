@@ -1,15 +1,7 @@
 using Quests.Enums;
 
-namespace Quests
-{
-    public class QuestProgress
-    {
-        public QuestProgress(string uid)
-        {
-            Uid = uid;
-        }
-
-        public string Uid { get; private set; }
-        public QuestState State { get; set; }
-    }
+namespace Quests {
+	public class QuestProgress {
+		public QuestState State { get; set; }
+	}
 }

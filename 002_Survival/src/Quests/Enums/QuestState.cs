@@ -1,10 +1,8 @@
-namespace Quests.Enums
-{
-    public enum QuestState
-    {
-        NotStarted,
-        Started,
-        Finished,
-        Closed
-    }
+namespace Quests.Enums {
+	public enum QuestState {
+		NotStarted,
+		Started,
+		Finished,
+		Closed
+	}
 }
