@@ -13,8 +13,8 @@ namespace Zenject
         public List<ScriptableObjectInstaller> ScriptableObjectInstallers = new List<ScriptableObjectInstaller>();
 
         private bool _disposed;
-        private ITickable[] _tickables = new ITickable[0];
-        private ILateTickable[] _lateTickables = new ILateTickable[0];
+        private ITickable[] _tickables;
+        private ILateTickable[] _lateTickables;
 
         public DiContainer Container { get; private set; }
 

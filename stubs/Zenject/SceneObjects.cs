@@ -20,7 +20,7 @@ namespace Zenject
 
         private static IEnumerable<Component> Components()
         {
-            return Engine.SceneComponents(true).Where(c => !c.gameObject.transform.root.gameObject._kept);
+            return Engine.SceneComponents(true).Where(c => !c.transform.root.gameObject._kept);
         }
     }
 }
