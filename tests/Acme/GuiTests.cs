@@ -90,8 +90,9 @@ namespace Tests.Acme
             Assert.Equal("Game", built);
 
             _log.Clear();
+            _windows.Window<Dialog>().Fire();
             _windows.Window<Settings>().Fire();
-            Assert.Equal(new[] { "Settings.Show" }, _log);
+            Assert.Equal(new[] { "Dialog.Show", "Dialog.Hide", "Settings.Show" }, _log);
         }
 
         [Fact]

@@ -41,7 +41,7 @@ namespace Tests.Acme
         }
 
         [Fact]
-        public void StopMoveCentresTheStickAtOnce()
+        public void StopMoveOrADisableWhileHeldCentresTheStick()
         {
             var stick = new GameObject("Stick").AddComponent<Stick>();
             stick.Listen(x => _x = x, y => _y = y);
@@ -55,6 +55,17 @@ namespace Tests.Acme
             Assert.Equal(Vector3.zero, stick.transform.localPosition);
             Assert.Equal(0f, _x);
             Assert.Equal(0f, _y);
+
+            // Disabled while held: the release never reaches it, and it comes back released.
+            UICamera.Press(stick.gameObject, true);
+            UICamera.Drag(stick.gameObject, new Vector2(40f, 0f));
+            Engine.Frame(0.02f);
+            stick.enabled = false;
+            UICamera.Press(stick.gameObject, false);
+            stick.enabled = true;
+            Engine.Frame(0.02f);
+            Assert.Equal(0f, _x);
+            Assert.Equal(Vector3.zero, stick.transform.localPosition);
         }
 
         [Fact]

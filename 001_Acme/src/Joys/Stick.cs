@@ -73,6 +73,9 @@ namespace Acme.Joys
 
         private void OnDisable()
         {
+            // A disabled stick ignores the release, so a finger still holding it lets go here:
+            // zero is sent and the knob is put back in the centre.
+            if (_pressed) StopMove();
             // Makes LateUpdate treat the knob as already returned, so no tween starts when the
             // object is enabled again.
             _animated = true;

@@ -97,6 +97,12 @@ namespace Acme.Joys
             }
         }
 
+        private void OnDisable()
+        {
+            // A disabled pad ignores the release, so a finger still holding it lets go here.
+            StopLook();
+        }
+
         private void OnDrag(Vector2 delta)
         {
             if (_pressed && _touchId == UICamera.currentTouchID && enabled && NGUITools.GetActive(gameObject))

@@ -19,8 +19,11 @@ namespace Acme.Gui.Controllers
             // stays visible behind the pop-up.
             if (controller is IPopUp)
             {
-                // _top is not null-checked here, so a pop-up must never be the first entry pushed.
-                _top.Unlisten();
+                // A pop-up pushed first, or first after an unload, has no window below it.
+                if (_top != null)
+                {
+                    _top.Unlisten();
+                }
             }
             else if (_top != null)
             {
