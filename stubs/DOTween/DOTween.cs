@@ -16,6 +16,20 @@ namespace DG.Tweening
             return tween;
         }
 
+        // A tween kept after completion (SetAutoKill(false)) plays again from its start.
+        internal static void Restart(Tween tween)
+        {
+            if (tween.Killed)
+            {
+                return;
+            }
+            tween.Rewind();
+            if (!_tweens.Contains(tween))
+            {
+                _tweens.Add(tween);
+            }
+        }
+
         internal static void Remove(Tween tween)
         {
             _tweens.Remove(tween);
@@ -110,6 +124,7 @@ namespace DG.Tweening
                 if (t.GotoTime(t.Elapsed))
                 {
                     _tweens.Remove(t);
+                    t.Killed = t.AutoKill;
                 }
             }
         }

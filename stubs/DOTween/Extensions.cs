@@ -37,9 +37,20 @@ namespace DG.Tweening
             return t;
         }
 
+        public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion) where T : Tween
+        {
+            t.AutoKill = autoKillOnCompletion;
+            return t;
+        }
+
         public static T Play<T>(this T t) where T : Tween
         {
             return t;
+        }
+
+        public static void Restart(this Tween t)
+        {
+            DOTween.Restart(t);
         }
 
         public static Sequence Append(this Sequence s, Tween t)

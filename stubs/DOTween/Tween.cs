@@ -34,6 +34,7 @@ namespace DG.Tweening
         internal bool Complete;
         internal bool Killed;
         internal bool Sequenced;
+        internal bool AutoKill = true;
 
         // Moves to `time` seconds after the tween began playing (delay included); true once complete.
         internal bool GotoTime(float time)
@@ -57,6 +58,13 @@ namespace DG.Tweening
         }
 
         internal abstract void Goto(float position);
+
+        // Back to the start values, ready to play again.
+        internal virtual void Rewind()
+        {
+            Elapsed = 0f;
+            Complete = false;
+        }
 
         internal float Evaluate(float t)
         {
@@ -113,6 +121,15 @@ namespace DG.Tweening
             float t = Length > 0f ? Math.Min(position / Length, 1f) : 1f;
             _apply(Evaluate(t));
         }
+
+        internal override void Rewind()
+        {
+            base.Rewind();
+            if (_begun)
+            {
+                _apply(Evaluate(0f));
+            }
+        }
     }
 
     public sealed class Sequence : Tween
@@ -140,6 +157,16 @@ namespace DG.Tweening
                 DOTween.Remove(tween);
                 tween.Sequenced = true;
                 Length = Math.Max(Length, at + tween.Delay + tween.Length);
+            }
+        }
+
+        internal override void Rewind()
+        {
+            base.Rewind();
+            for (int i = _entries.Count - 1; i >= 0; i--)
+            {
+                _entries[i].Fired = false;
+                _entries[i].Tween?.Rewind();
             }
         }
 

@@ -141,6 +141,9 @@ namespace Tests.Survival
             Tap(cards[0], "_craft");
             Assert.Equal(1, Count(container, "Spear"));
             Assert.Equal(1, Count(container, "Axe"));
+
+            panel.SetTabs(new[] { "Tools", "Food" });
+            Assert.Equal(2, Get<Transform>(panel, "_tabsContainer").childCount);
         }
     }
 
@@ -263,6 +266,9 @@ namespace Tests.Survival
             Assert.Equal("plank 1", Shows(_cells[3]));
             Assert.Equal("wood 3", Shows(_cells[0]));
             Assert.Equal("0", Text(_panel, "jp"));
+            _container.Resolve<PaidAdvertise>().SetNextResult(AdvertiseResult.Incomplete);
+            Tap(_panel, "_speedUp");
+            Assert.Single(_container.Resolve<AdSdk>().Events, x => x.StartsWith("station.boost"));
 
             Tap(_panel, "_advertise");
             Assert.Equal(1, Count(_container, "Plank"));

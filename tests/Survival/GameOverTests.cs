@@ -264,7 +264,8 @@ namespace Tests.Survival
             var restart = Inspector.Get<GameObject>(_container.Resolve<BoxesView>(), "_restart");
             restart.GetComponent<UISprite>().alpha = 0f;
             restart.SetActive(false);
-            Open<BoxesManager>();
+            _container.Resolve<WindowsController>().Window<BoxesManager>().Fire();
+            Engine.Run(1f);
 
             var boxes = Boxes();
             var items = boxes.Select(Item).ToList();
@@ -281,6 +282,7 @@ namespace Tests.Survival
             Assert.True(restart.activeSelf);
             Engine.Run(0.5f);
             Assert.Equal(1f, restart.GetComponent<UISprite>().alpha, 3);
+            UICamera.Click(free.gameObject);
 
             UICamera.Click(restart);
             Engine.Run(0.1f);
@@ -288,6 +290,14 @@ namespace Tests.Survival
             Assert.Equal("Game", _loaded);
             var saved = Saved(data).SavedItems.Single();
             Assert.Equal(Item(free), saved.Thing.Uid.ToLower());
+        }
+
+        [Fact]
+        public void AnInventoryOfHooksOnlyTakesTheSettingsList()
+        {
+            Game(0, "Hook 1", "Hook 2");
+            Assert.True(System.Threading.Tasks.Task.Run(() => Open<BoxesManager>()).Wait(10000));
+            Assert.All(Boxes().Select(Item), x => Assert.Contains(x, new[] { "wood", "rope", "bread" }));
         }
 
         [Fact]
@@ -304,10 +314,17 @@ namespace Tests.Survival
             Engine.Run(3f);
             Assert.Equal("box_close", Inspector.Get<UISprite>(video, "_box").spriteName);
 
-            ad.SetNextResult(AdvertiseResult.Success);
+            // Two ads loading at once: each one that ends resolves its own box.
+            var other = Boxes().Last(x => x.Video);
+            ad.SetNextResult(AdvertiseResult.Loading);
             UICamera.Click(video.gameObject);
+            ad.SetNextResult(AdvertiseResult.Loading);
+            UICamera.Click(other.gameObject);
+            ad.Finish(AdvertiseResult.Success);
+            ad.Finish(AdvertiseResult.Incomplete);
             Engine.Run(3f);
             Assert.Equal("box_open", Inspector.Get<UISprite>(video, "_box").spriteName);
+            Assert.Equal("box_close", Inspector.Get<UISprite>(other, "_box").spriteName);
             var kept = Inspector.Get<SaveGameManager.PlayerJson>(_container.Resolve<BoxesManager>(), "_playerJson").SavedItems;
             Assert.Equal(Item(video), kept.Single().Item.Icon);
         }
@@ -335,6 +352,7 @@ namespace Tests.Survival
             Assert.Equal("", data.GetString("Builder.Data"));
             Assert.Equal(3, data.GetInt("conversions", 0));
             Assert.Equal(new[] { "Axe", "Spear" }, Saved(data).SavedItems.Select(x => x.Thing.Uid));
+            Assert.Empty(Saved(data).Containers);
         }
 
         [Fact]

@@ -341,7 +341,7 @@ namespace Tests.Survival
                 done.Fire("Step" + i);
             }
             Assert.False(TutorialView.IsStart || collider.enabled || Step(view, 7).activeSelf);
-            Assert.Equal(16, c.Resolve<AdSdk>().Events.Count(e => e.StartsWith("tutorial.event.start")));
+            Assert.Equal(8, c.Resolve<AdSdk>().Events.Count(e => e.StartsWith("tutorial.event.start")));
 
             c.Resolve<StatisticsInc>().Fire("player.gameLaunch");
             var later = Tutorial(c);
@@ -497,6 +497,14 @@ namespace Tests.Survival
             Tap(tap);
             Assert.Equal(new[] { false, true }, results);
             Assert.False(message.activeSelf);
+
+            // Hidden while the next cycle waits: no cycle starts again.
+            bobber.Activate();
+            bobber.StartAnimate();
+            Engine.Run(1.1f);
+            bobber.Deactivate();
+            Engine.Run(5f);
+            Assert.Equal(1f, ring.localScale.x, 3);
         }
     }
 

@@ -149,6 +149,13 @@ namespace Tests.Survival
             Assert.Equal(1f, item.alpha);
             Assert.Equal(1f, count.alpha);
             Assert.Equal(1, completed);
+
+            box.Set(2, false, "wood", "5");
+            box.Open();
+            Engine.Run(3f);
+            Assert.Equal("box_open", sprite.spriteName);
+            Assert.Equal(1f, item.alpha);
+            Assert.Equal(2, completed);
         }
 
         [Fact]
@@ -252,7 +259,7 @@ namespace Tests.Survival
             Inspector.Set(mini, "_coloring", Ramp(Color.black, Color.white));
             mini.Set(0.6f);
             Gray(0.6f, F<UISprite>(mini, "_icon").color);
-            Assert.Equal("1", F<UILabel>(mini, "_amount").text);
+            Assert.Equal("60", F<UILabel>(mini, "_amount").text);
         }
 
         [Fact]

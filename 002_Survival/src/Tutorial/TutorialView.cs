@@ -48,13 +48,12 @@ namespace Tutorial
 
         public bool Activate()
         {
-            // GetComponentsInChildren includes this transform, and SetChildDepth also recurses.
-            // Nested widgets are therefore offset once per ancestor in the array, plus the extra
-            // call on the root. Deactivate repeats exactly the same walk, so the two offsets
-            // cancel out.
+            // GetComponentsInChildren includes this transform, and SetChildDepth on the root
+            // recurses, so every widget is offset twice, keeping their order. Deactivate repeats
+            // exactly the same walk, so the two offsets cancel out.
             foreach (var child in _children)
             {
-                SetChildDepth(_depthValue, child.transform);
+                AddDepth(_depthValue, child.transform);
             }
             SetChildDepth(_depthValue, transform);
 
@@ -66,7 +65,7 @@ namespace Tutorial
   
             foreach (Transform child in _children)
             {
-                SetChildDepth(-_depthValue, child.transform);
+                AddDepth(-_depthValue, child.transform);
             }
 
             SetChildDepth(-_depthValue, transform);
@@ -268,8 +267,7 @@ namespace Tutorial
 
             _currentElement.Deactivate();
             Dictionary<string, string> msg = new Dictionary<string, string>(){{"name",  _currentElement.Uid}};
-            // The finish of a step is reported under the same event name as a step start.
-            _adSdk.Event("tutorial.event.start", msg);
+            _adSdk.Event("tutorial.event.complete", msg);
             // Cleared before moving on because StartTutorial refuses to run while a step is still
             // active.
             _currentElement = null;

@@ -17,6 +17,10 @@ namespace Other.SriptableObject {
             Get += FindAtlas;
         }
 
+        private void OnDisable() {
+            Get -= FindAtlas;
+        }
+
         public override void InstallBindings() {
         }
 

@@ -121,13 +121,13 @@ namespace Survival.Controllers
             {
                 if (_scale.magnitude >= Touch.localScale.magnitude)
                 {
-                    // These delayed calls are not killed by Deactivate, so a cycle can restart
-                    // after the prompt is hidden.
-                    DOVirtual.DelayedCall(4, () => {StartAnimate();});
+                    // The delayed calls target the ring, so Deactivate and OnDestroy kill them
+                    // with its tweens and no cycle restarts after the prompt is hidden.
+                    DOVirtual.DelayedCall(4, () => {StartAnimate();}).SetTarget(Touch);
                     return;
                 }
 
-                DOVirtual.DelayedCall(0.3f, () => { StartAnimate(); });
+                DOVirtual.DelayedCall(0.3f, () => { StartAnimate(); }).SetTarget(Touch);
             });
         }
 
@@ -240,6 +240,7 @@ namespace Survival.Controllers
         private void OnDestroy()
         {
             _pulsing.Kill();
+            Touch.DOKill();
         }
     }
 }

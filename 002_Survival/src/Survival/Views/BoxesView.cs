@@ -75,7 +75,7 @@ namespace Survival.Views {
         }
 
         /// <summary>
-        /// onComplete is hooked to both the panel fade and the sequence, so it is invoked twice.
+        /// onComplete runs once, when the panel fade ends; the sequence goes on showing the items.
         /// </summary>
         public override void Show(Action onComplete) {
             gameObject.SetActive(true);
@@ -111,8 +111,6 @@ namespace Survival.Views {
                 // 2.25 seconds.
                 dur += 0.2f;
             }
-            
-            sequence.OnComplete(onComplete.Invoke);
         }
     }
 }

@@ -65,14 +65,13 @@ namespace Survival.Views
         }
 
         /// <summary>
-        /// onComplete is given both to the fade tween and to base.Show, so it may run twice: once
-        /// now and once after 0.6 s.
+        /// onComplete runs once, from base.Show, while the panel fades in over 0.6 s.
         /// </summary>
         public override void Show(Action onComplete)
         {
             var panel = GetComponent<UIPanel>();
             panel.alpha = 0f;
-            panel.DoAlpha(1f, 0.6f).SetEase(Ease.InSine).OnComplete(onComplete.Invoke);
+            panel.DoAlpha(1f, 0.6f).SetEase(Ease.InSine);
 
             base.Show(onComplete);
         }

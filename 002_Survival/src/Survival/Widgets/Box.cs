@@ -78,8 +78,8 @@ namespace Survival.Widgets
 		}
 		
 		/// <summary>
-		/// The sequence is built only once and replayed afterwards, so later changes to durations
-		/// or positions are not picked up.
+		/// The sequence is built only once, kept after it completes and replayed from the start
+		/// afterwards, so later changes to durations or positions are not picked up.
 		/// </summary>
 		public void Open()
 		{
@@ -119,14 +119,15 @@ namespace Survival.Widgets
 					.Insert(_durationClick + _durationClickAfter + _durationOpen + _durationVisible * 0.7f, _count.transform
 						.DOMove(_count.transform.position + new Vector3(0f, -0.05f), _durationVisible)
 						.SetEase(_curveMove))
-					.OnComplete(_onComplete.Invoke);
+					.OnComplete(_onComplete.Invoke)
+					.SetAutoKill(false);
 
 				// Clicks are dropped once the sequence exists. _onComplete was read into the
 				// sequence before this point, so clearing it here does not affect the callback.
 				Unlisten();
 			}
 
-			_sequence.Play();
+			_sequence.Restart();
 		}
 
 		public void IsLoading(bool state)

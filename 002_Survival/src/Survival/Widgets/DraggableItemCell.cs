@@ -54,11 +54,13 @@ namespace Survival.Widgets
         public void Unlisten()
         {
             EventListenerHelper.UnlistenClick(gameObject);
+            _onClick = null;
+            _onDrag = null;
         }
 
         private void BeginDrag(int index)
         {
-            _onClick.Invoke(index, _storage);
+            _onClick?.Invoke(index, _storage);
         }
 
         /// <summary>
@@ -72,12 +74,12 @@ namespace Survival.Widgets
                 _player.Play(_clickSound);
             }
 
-            _onDrag.Invoke(_index, _storage);
+            _onDrag?.Invoke(_index, _storage);
         }
 
         private void OnClick()
         {
-            _onClick.Invoke(_index, _storage);
+            _onClick?.Invoke(_index, _storage);
         }
 
         protected override void OnDragDropStart()

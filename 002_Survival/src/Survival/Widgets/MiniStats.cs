@@ -12,17 +12,15 @@ namespace Survival.Widgets
         private Gradient _coloring;
 
         /// <summary>
-        /// The percent is expected in the gradient's 0..1 key range; it is not clamped here, so the
-        /// label shows it rounded as is.
+        /// The percent is expected in the gradient's 0..1 key range; it is not clamped here, and the
+        /// label shows it as a whole percentage, e.g. 0.4 as 40.
         /// </summary>
         public void Set(float percent)
         {
             Color color = _coloring.Evaluate(percent);
             _icon.color = color;
             _amount.color = color;
-            // RoundToInt on a 0..1 value only ever shows 0 or 1, so callers passing a fraction get
-            // no finer label.
-            _amount.text = Mathf.RoundToInt(percent).ToString();
+            _amount.text = Mathf.RoundToInt(percent * 100).ToString();
         }
     }
 }

@@ -85,9 +85,10 @@ namespace Survival.Windows
                 inventory.AddRange(playerData.C);
             }
 
-            // Empty cells are dropped so the random pick only lands on real items.
+            // Empty and "Hook" cells are dropped so the random pick only lands on real items that
+            // can be offered.
             var cells = from cell in inventory.Cells 
-                       where cell.U != string.Empty
+                       where cell.U != string.Empty && cell.U != "Hook"
                         select cell;
 
             inventory.Cells = cells.ToList();
@@ -137,7 +138,7 @@ namespace Survival.Windows
             // Seeds count up from 1, so the picks repeat in the same order for the same inventory.
             var random = new System.Random(_seed++);
             int index = 0; 
-            // "Hook" cells are never offered; if every cell is a hook this loop never ends.
+            // "Hook" cells are never offered; Initialize has already dropped them.
             do
             {
                 index = random.Next(0, cells.Cells.Count);
@@ -210,8 +211,8 @@ namespace Survival.Windows
 
             if (_boxes[index].Video)
             {
-                // _selected is what the ad callback opens, so a second video click before it
-                // returns changes which box is opened.
+                // The ad callback opens the box it was given, so a second video click before it
+                // returns does not change which box is opened.
                 _selected = index;
                 var box = _boxes[index];
                 // The returned value covers only starting the ad; the reward is handled in
@@ -263,12 +264,12 @@ namespace Survival.Windows
             box.IsLoading(false);
             if (kind == AdvertiseResult.Success)
             {
-                _boxes[_selected].Open();
-                _playerJson.SavedItems.Add(_ingredientsList[_selected]);
+                box.Open();
+                _playerJson.SavedItems.Add(_ingredientsList[_boxes.IndexOf(box)]);
             }
             else
             {
-                _boxes[_selected].Locked();
+                box.Locked();
             }
 
             // Another rewarded ad is preloaded so the next video box is ready sooner.
@@ -300,12 +301,13 @@ namespace Survival.Windows
             // new game keeps it.
             var conversions = _service.GetInt("conversions",0);
 
-            // A new game deletes the old player and builder data; saving below still writes the
-            // picked items under "Player.Data".
+            // A new game deletes the old player and builder data; saving below writes the player
+            // back under "Player.Data" without its old containers, with the picked items.
             if (_playerJson.RespawnType == RespawnType.NewGame)
             {                
                _service.Delete("Player.Data");                
                _service.Delete("Builder.Data");
+               _playerJson.Containers.Clear();
             }
 
             _service.SetInt("conversions", conversions);

@@ -87,9 +87,9 @@ namespace Survival.Views.Panels {
 
         public void SetTabs(string[] icons) {
             foreach (var tab in _tabs) {
-                // The old tabs are destroyed, but _tabs is not cleared.
-                DestroyImmediate(tab);
+                DestroyImmediate(tab.gameObject);
             }
+            _tabs.Clear();
 
             var index = 0;
             foreach (var icon in icons) {

@@ -232,8 +232,13 @@ namespace Survival.Windows.Panels
         {
             D.Log("Vidosik", "is complete.", advertiseResult);
 
-            // Each reported video result advances the station clock by a further 30 seconds for
-            // every later refresh of this panel.
+            // Only a completed video advances the station clock, by a further 30 seconds for every
+            // later refresh of this panel.
+            if (advertiseResult != AdvertiseResult.Complete)
+            {
+                return;
+            }
+
             _boostTime += 30;
             _adSdk.Event("station.boost",
                 new System.Collections.Generic.Dictionary<string, string>()
