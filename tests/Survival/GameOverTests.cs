@@ -298,6 +298,13 @@ namespace Tests.Survival
             Game(0, "Hook 1", "Hook 2");
             Assert.True(System.Threading.Tasks.Task.Run(() => Open<BoxesManager>()).Wait(10000));
             Assert.All(Boxes().Select(Item), x => Assert.Contains(x, new[] { "wood", "rope", "bread" }));
+
+            // A hook counts toward "more than one": the other cell is offered first.
+            Game(0, "Hook 1", "Axe 1");
+            Open<BoxesManager>();
+            Assert.Equal("axe", Item(Boxes()[0]));
+            Assert.Equal("1", Text(Boxes()[0], "_label"));
+            Assert.All(Boxes().Skip(1).Select(Item), x => Assert.Contains(x, new[] { "wood", "rope", "bread" }));
         }
 
         [Fact]

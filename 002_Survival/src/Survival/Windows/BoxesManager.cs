@@ -85,10 +85,9 @@ namespace Survival.Windows
                 inventory.AddRange(playerData.C);
             }
 
-            // Empty and "Hook" cells are dropped so the random pick only lands on real items that
-            // can be offered.
+            // Empty cells are dropped so the random pick only lands on real items.
             var cells = from cell in inventory.Cells 
-                       where cell.U != string.Empty && cell.U != "Hook"
+                       where cell.U != string.Empty
                         select cell;
 
             inventory.Cells = cells.ToList();
@@ -104,10 +103,10 @@ namespace Survival.Windows
                 var box = _view.Create(_prefab);
                 Ingredient item = null;
 
-                // The player's own items are used while more than one remain; otherwise the
-                // configured list is used. Each pick removes an inventory cell, so later boxes may
-                // switch to the list.
-                if (inventory != null && inventory.Cells.Count > 1)
+                // The player's own items are used while more than one remain and one of them is not
+                // a hook; otherwise the configured list is used. Each pick removes an inventory
+                // cell, so later boxes may switch to the list.
+                if (inventory != null && inventory.Cells.Count > 1 && inventory.Cells.Any(cell => cell.U != "Hook"))
                 {
                     item = GetRandomItemInInventory(inventory);
                 }
@@ -138,7 +137,8 @@ namespace Survival.Windows
             // Seeds count up from 1, so the picks repeat in the same order for the same inventory.
             var random = new System.Random(_seed++);
             int index = 0; 
-            // "Hook" cells are never offered; Initialize has already dropped them.
+            // "Hook" cells are never offered; Initialize picks here only while a cell is not a hook,
+            // so this loop ends.
             do
             {
                 index = random.Next(0, cells.Cells.Count);
