@@ -125,7 +125,7 @@ public class UICamera : MonoBehaviour
     {
         var cam = mainCamera;
         Vector3 world = go.transform.position;
-        return cam != null ? (Vector2)cam.WorldToScreenPoint(world) : (Vector2)world;
+        return cam != null ? cam.WorldToScreenPoint(world) : world;
     }
 
     private static void Send(GameObject go, string message, object value)

@@ -22,8 +22,7 @@ namespace FloatingButton {
         /// Buttons are parented to this panel and keep their local transform values.
         /// </summary>
         public FloatingButton CreateButton() {
-        	var button = Instantiate(_buttonPrefab, transform, false);
-        	return button;
+        	return Instantiate(_buttonPrefab, transform, false);
         }
     }
 

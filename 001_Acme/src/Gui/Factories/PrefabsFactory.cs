@@ -20,9 +20,7 @@ namespace Acme.Gui.Factories
 
         public IWindowManager Get<T>() where T : IWindowManager
         {
-            // Resolve<T> gives a T, and T is constrained to IWindowManager, so this cast cannot
-            // fail.
-            return (IWindowManager) _container.Resolve<T>();
+            return _container.Resolve<T>();
         }
     }
 }

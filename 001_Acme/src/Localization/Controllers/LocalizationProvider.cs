@@ -29,8 +29,7 @@ namespace Acme.Localization.Controllers
 
         private Key GetKey(string domain, string key)
         {
-            Key k = _data.Find(domain, key);
-            return k;
+            return _data.Find(domain, key);
         }
 
         public string Get(string domain, string key)

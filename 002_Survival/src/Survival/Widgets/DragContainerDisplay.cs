@@ -103,9 +103,7 @@ namespace Survival.Widgets
             // storage.
             for (int i = 0; i < _cells.Count; i++)
             {
-                // Copied per iteration so each cell keeps its own index.
-                int temp = i;
-                _cells[temp].Listen(temp, onClick, onDrag, dragItem, _storage);
+                _cells[i].Listen(i, onClick, onDrag, dragItem, _storage);
             }
         }
 

@@ -46,8 +46,7 @@ namespace Survival.Widgets
             for (var i = 0; i < count; i++)
             {
                 var child = _resourceGrid.transform.GetChild(i);
-                var widget = child.GetComponent<IconAspected>();
-                _resources[i] = widget;
+                _resources[i] = child.GetComponent<IconAspected>();
             }
         }
 

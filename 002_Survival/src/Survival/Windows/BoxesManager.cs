@@ -149,13 +149,11 @@ namespace Survival.Windows
             
             // The picked cell is removed so two boxes never offer the same inventory cell.
             cells.Cells.RemoveAt(index);
-            Ingredient ingredient = new Ingredient
+            return new Ingredient
             {
                 Thing = new ThingType(cell.U),
                 Amount = cell.Q
             };
-
-            return ingredient;
         }
 
         private Ingredient GetRandomItem(CellsData cells)
@@ -170,13 +168,11 @@ namespace Survival.Windows
             }
             while(cell.U == "Hook");
 
-            Ingredient ingredient = new Ingredient
+            return new Ingredient
             {
                 Thing = new ThingType(cell.U),
                 Amount = cell.Q
-            };            
-
-            return ingredient;
+            };
         }
 
         public override void Listen()

@@ -68,8 +68,8 @@ namespace Survival.Windows
             // Play time is divided by 60 and then by 15 before the cast, which truncates. A total
             // of 1800 gives 2 points, and any total below 900 gives 0.
             double gameTime = ((double)_statisticsManager.GetLocalEntry("player.gameTime").Total)/60/15;
-            double sharksKilled = (double)_statisticsManager.GetLocalEntry("player.sharkKills").Total;
-            double itemsCollected = (double)_statisticsManager.GetLocalEntry("resource.collected.all").Total;
+            double sharksKilled = _statisticsManager.GetLocalEntry("player.sharkKills").Total;
+            double itemsCollected = _statisticsManager.GetLocalEntry("resource.collected.all").Total;
 
             statistics.Add((long) gameTime);
             statistics.Add((long) sharksKilled);
@@ -230,8 +230,8 @@ namespace Survival.Windows
             // Uses the same truncating play-time scale as the full window: the total is divided by
             // 900 before the cast.
             double gameTime = ((double)_statisticsManager.GetLocalEntry("player.gameTime").Total) / 60 / 15;
-            double sharksKilled = (double)_statisticsManager.GetLocalEntry("player.sharkKills").Total;
-            double itemsCollected = (double)_statisticsManager.GetLocalEntry("resource.collected.all").Total;
+            double sharksKilled = _statisticsManager.GetLocalEntry("player.sharkKills").Total;
+            double itemsCollected = _statisticsManager.GetLocalEntry("resource.collected.all").Total;
 
             statistics.Add((long)gameTime);
             statistics.Add((long)sharksKilled);
