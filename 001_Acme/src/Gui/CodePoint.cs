@@ -11,11 +11,11 @@ namespace Acme.Gui
     public class CodePoint<T> where T : IWindowManager
     {
         [Inject]
-        private void Enter(WindowsController windowManager)
+        private void Enter(WindowsController windows)
         {
             // The signal from Window<T>() already has Open<T> as its listener, so Fire pushes the
             // resolved window onto the stack.
-            windowManager.Window<T>().Fire();
+            windows.Window<T>().Fire();
         }
     }
 }

@@ -13,8 +13,8 @@ namespace FloatingButton {
     public class FloatingButtonManager : IHud, ILateStepable, IPanel {
         private readonly FloatingButtonView _view;
 
-        private readonly Signals.AddButton _listen;
-        private readonly Signals.RemoveButton _unlisten;
+        private readonly Signals.AddButton _addButton;
+        private readonly Signals.RemoveButton _removeButton;
 
         private readonly Survival.Views.Movement _movement;
         private readonly Survival.Views.Panels.UiPointer _uiPointer;
@@ -26,13 +26,13 @@ namespace FloatingButton {
         private List<FloatingButtonParameters> _markers = new List<FloatingButtonParameters>();
         private Dictionary<string, FloatingButton> _objects = new Dictionary<string, FloatingButton>();
 
-        private Vector3 _lookDirection, _uiDirection, _vector3, _vector3Max, _vector3Min;
+        private Vector3 _lookDirection, _uiDirection, _position, _positionMax, _positionMin;
         private float _vectorLenght, _circleRad, _dot;
 
-        public FloatingButtonManager(FloatingButtonView view, Signals.AddButton listen, Signals.RemoveButton unlisten, Survival.Views.Movement movement, Survival.Views.Panels.UiPointer uiPointer) {
+        public FloatingButtonManager(FloatingButtonView view, Signals.AddButton addButton, Signals.RemoveButton removeButton, Survival.Views.Movement movement, Survival.Views.Panels.UiPointer uiPointer) {
             _view = view;
-            _listen = listen;
-            _unlisten = unlisten;
+            _addButton = addButton;
+            _removeButton = removeButton;
             _movement = movement;
             _uiPointer = uiPointer;
         }
@@ -51,14 +51,14 @@ namespace FloatingButton {
         /// resolution change is not picked up.
         /// </summary>
         public void Listen() {
-            _listen.Listen(OnCreate);
-            _unlisten.Listen(OnRemove);
+            _addButton.Listen(OnCreate);
+            _removeButton.Listen(OnRemove);
             SetParameters();
         }
 
         public void Unlisten() {
-            _listen.Unlisten(OnCreate);
-            _unlisten.Unlisten(OnRemove);
+            _addButton.Unlisten(OnCreate);
+            _removeButton.Unlisten(OnRemove);
         }
 
         public bool IsPaused => !_view.gameObject.activeInHierarchy;
@@ -81,7 +81,7 @@ namespace FloatingButton {
                     button.Activate();
                 }
 
-                _vector3 = _uiPointer.WorldToScreenPoint(marker.Position);
+                _position = _uiPointer.WorldToScreenPoint(marker.Position);
             
                 _lookDirection = marker.Position - _view.Player.transform.position;
                 // A negative dot means the marker is behind the camera, where the projected screen
@@ -91,7 +91,7 @@ namespace FloatingButton {
                 if (_dot < 0) {
                     // Direction from the screen centre to the projected point, flattened to the UI
                     // plane.
-                    _uiDirection = _vector3 - _uiPointer.UiPosition;
+                    _uiDirection = _position - _uiPointer.UiPosition;
                     _uiDirection.z = 0;
                 
                     // Points closer to the centre than the bound radius are pushed out to it: with
@@ -101,13 +101,13 @@ namespace FloatingButton {
                     _vectorLenght = _uiDirection.sqrMagnitude > _circleRad ?
                         1 : _circleRad / _uiDirection.sqrMagnitude;
                 
-                    _vector3 = _uiPointer.UiPosition - _uiDirection * _vectorLenght;
+                    _position = _uiPointer.UiPosition - _uiDirection * _vectorLenght;
                 }
             
                 // Clamping keeps the whole button inside the screen, including markers in front
                 // but out of view.
-                _vector3 = Survival.Views.Panels.UiPointer.ClampVector(_vector3, _vector3Min, _vector3Max);
-                _objects[marker.Uid].SetPosition(_vector3);
+                _position = Survival.Views.Panels.UiPointer.ClampVector(_position, _positionMin, _positionMax);
+                _objects[marker.Uid].SetPosition(_position);
             }
         }
 
@@ -120,11 +120,11 @@ namespace FloatingButton {
             var xAxis = _view.MainCamera.aspect - size;
             var yAxis = 1 - size;
         
-            _vector3Max.Set(_uiPointer.UiPosition.x + xAxis, _uiPointer.UiPosition.y + yAxis, 0f);
-            _vector3Min.Set(_uiPointer.UiPosition.x - xAxis, _uiPointer.UiPosition.y - yAxis, 0f);
+            _positionMax.Set(_uiPointer.UiPosition.x + xAxis, _uiPointer.UiPosition.y + yAxis, 0f);
+            _positionMin.Set(_uiPointer.UiPosition.x - xAxis, _uiPointer.UiPosition.y - yAxis, 0f);
             // Squared distance from the centre to the corner, compared with squared lengths in
             // LateStep.
-            _circleRad = (_vector3Max - _uiPointer.UiPosition).sqrMagnitude;
+            _circleRad = (_positionMax - _uiPointer.UiPosition).sqrMagnitude;
         }
 
         /// <summary>

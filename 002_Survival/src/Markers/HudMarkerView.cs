@@ -27,7 +27,7 @@ namespace Markers {
         private List<Marker> _markers = new List<Marker>();
         private Dictionary<string, MarkerPanel> _objects = new Dictionary<string, MarkerPanel>();
 
-        private Vector3 _lookDirection, _uiDirection, _vector3, _vector3Max, _vector3Min;
+        private Vector3 _lookDirection, _uiDirection, _position, _positionMax, _positionMin;
 
         private float _vectorLenght, _circleRad, _dot;
 
@@ -42,9 +42,9 @@ namespace Markers {
             var xAxis = mainCamera.aspect - size;
             var yAxis = 1 - size;
         
-            _vector3Max.Set(_uiPointer.UiPosition.x + xAxis, _uiPointer.UiPosition.y + yAxis, 0f);
-            _vector3Min.Set(_uiPointer.UiPosition.x - xAxis, _uiPointer.UiPosition.y - yAxis, 0f);
-            _circleRad = (_vector3Max - _uiPointer.UiPosition).sqrMagnitude;
+            _positionMax.Set(_uiPointer.UiPosition.x + xAxis, _uiPointer.UiPosition.y + yAxis, 0f);
+            _positionMin.Set(_uiPointer.UiPosition.x - xAxis, _uiPointer.UiPosition.y - yAxis, 0f);
+            _circleRad = (_positionMax - _uiPointer.UiPosition).sqrMagnitude;
         }
 
         /// <summary>
@@ -122,24 +122,24 @@ namespace Markers {
                 panel.Activate();
             }
 
-            _vector3 = _uiPointer.WorldToScreenPoint(marker.Position);
+            _position = _uiPointer.WorldToScreenPoint(marker.Position);
             
             _lookDirection = marker.Position - _player.transform.position;
             _dot = Vector3.Dot(_player.forward, _lookDirection.normalized);
             
             if (_dot < 0) {
-                _uiDirection = _vector3 - _uiPointer.UiPosition;
+                _uiDirection = _position - _uiPointer.UiPosition;
                 _uiDirection.z = 0;
                 
                 // Factor is 1 when already outside the radius; a zero length divides by zero.
                 _vectorLenght = _uiDirection.sqrMagnitude > _circleRad ?
                     1 : _circleRad / _uiDirection.sqrMagnitude;
                 
-                _vector3 = _uiPointer.UiPosition - _uiDirection * _vectorLenght;
+                _position = _uiPointer.UiPosition - _uiDirection * _vectorLenght;
             }
             
-            _vector3 = UiPointer.ClampVector(_vector3, _vector3Min, _vector3Max);
-            _objects[marker.Uid].SetPosition(_vector3);
+            _position = UiPointer.ClampVector(_position, _positionMin, _positionMax);
+            _objects[marker.Uid].SetPosition(_position);
         }
     }
 }

@@ -92,24 +92,24 @@ namespace Tutorial
         /// </summary>
         private void AddDepth(int value, Transform transform)
         {
-            var sprites = transform.GetComponent<UISprite>();
-            if ( sprites)
+            var sprite = transform.GetComponent<UISprite>();
+            if ( sprite)
             {
-                sprites.depth += value;
+                sprite.depth += value;
                 return;
             }
 
-            var widgets = transform.GetComponent<UIWidget>();
-            if (widgets)
+            var widget = transform.GetComponent<UIWidget>();
+            if (widget)
             {
-                widgets.depth += value;
+                widget.depth += value;
                 return;
             }
 
-            var labels = transform.GetComponent<UILabel>();
-            if (labels)
+            var label = transform.GetComponent<UILabel>();
+            if (label)
             {
-                labels.depth += value;
+                label.depth += value;
             }
         }
     }
@@ -176,24 +176,24 @@ namespace Tutorial
 
         private void AddDepth(int value, Transform transform)
         {
-            var sprites = transform.GetComponent<UISprite>();
-            if ( sprites)
+            var sprite = transform.GetComponent<UISprite>();
+            if ( sprite)
             {
-                sprites.depth += value;
+                sprite.depth += value;
                 return;
             }
 
-            var widgets = transform.GetComponent<UIWidget>();
-            if (widgets)
+            var widget = transform.GetComponent<UIWidget>();
+            if (widget)
             {
-                widgets.depth += value;
+                widget.depth += value;
                 return;
             }
 
-            var labels = transform.GetComponent<UILabel>();
-            if (labels)
+            var label = transform.GetComponent<UILabel>();
+            if (label)
             {
-                labels.depth += value;
+                label.depth += value;
                 return;
             }
         }

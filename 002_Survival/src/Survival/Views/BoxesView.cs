@@ -37,9 +37,9 @@ namespace Survival.Views {
         }
 
         public Box Create(Box prefab) {
-            var obj = Instantiate(prefab, _grid.transform).GetComponent<Box>();
+            var box = Instantiate(prefab, _grid.transform);
             _grid.Reposition();
-            return obj;
+            return box;
         }
 
         public void AddButton() {

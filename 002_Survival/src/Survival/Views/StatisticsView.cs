@@ -134,16 +134,16 @@ namespace Survival.Views
             {
                 var entry = entries[i];
 
-                var _leader = _leadersList[i];
-                _leader.Set(entry.Position.ToString(), entry.Nickname, entry.Score.ToString());
-                var widget = _leader.GetComponent<UIWidget>();
+                var leader = _leadersList[i];
+                leader.Set(entry.Position.ToString(), entry.Nickname, entry.Score.ToString());
+                var widget = leader.GetComponent<UIWidget>();
                 widget.alpha = 0;
                 sequence.Append(widget.DoAlpha(1f, _appearing * waitTime * 0.3f).SetEase(Ease.InSine));
                 waitTime -= 0.075f;
                 // The current player's row is highlighted.
                 if (entry.User)
                 {
-                    _leader.Select();
+                    leader.Select();
                 }
             }
 

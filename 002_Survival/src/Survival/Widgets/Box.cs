@@ -40,7 +40,7 @@ namespace Survival.Widgets
 
 		#region members
 		private Sequence _sequence;
-		private int _uid;
+		private int _index;
 		private bool _active = true;
 		private Action _onComplete;
 		#endregion
@@ -52,7 +52,7 @@ namespace Survival.Widgets
 		/// </summary>
 		public void Set(int index, bool video, string icon, string amount)
 		{
-			_uid = index;
+			_index = index;
 			GameObjectHelpers.Deactivate(_top);
 			UISupport.SetSprite(_item, icon);
 			_item.color = new Color(1f, 1f, 1f, 0f);
@@ -67,7 +67,7 @@ namespace Survival.Widgets
 		/// </summary>
 		public void Listen(Action<int> callback, Action onComplete)
 		{
-			EventListenerHelper.ListenClick(gameObject, callback, _uid);
+			EventListenerHelper.ListenClick(gameObject, callback, _index);
 			_onComplete = onComplete;
 		}
 

@@ -77,9 +77,9 @@ namespace Survival.Windows
             // The player record is reloaded on every show, so prices and balances match the latest
             // save.
             _player = _dataService.GetObject<SaveGameManager.PlayerJson>("Player.Data");
-            var achievements = _statisticsManager.GetGlobalEntry("player.death");
+            var deathEntry = _statisticsManager.GetGlobalEntry("player.death");
             // Without a global death entry this counts as the first death.
-            _deathCount = achievements == null ? 1 : achievements.Count;
+            _deathCount = deathEntry == null ? 1 : deathEntry.Count;
 
             // Price grows by 25 per earlier death: the first death costs 100, the third 150.
             _respawnPrice = 100 + 25 * (_deathCount - 1);
@@ -160,11 +160,11 @@ namespace Survival.Windows
             _advertise.Show(Advertise.Video, OnVideoComplete);
         }
 
-        private void OnVideoComplete(AdvertiseResult obj)
+        private void OnVideoComplete(AdvertiseResult result)
         {
             // Only a completed video respawns; every other known result blocks the video option,
             // and an unknown one throws.
-            switch (obj)
+            switch (result)
             {
                 case AdvertiseResult.Complete:
                     _player.RespawnType = RespawnType.Video;
@@ -190,7 +190,7 @@ namespace Survival.Windows
                     _view.BlockedVideo();
                     break;
                 default:
-                    throw new ArgumentOutOfRangeException("obj", obj, null);
+                    throw new ArgumentOutOfRangeException("result", result, null);
             }
         }
 

@@ -30,18 +30,18 @@ namespace Survival.Views.Panels {
 
             int last = 0;
             
-            foreach (var cell in _videos) {
+            foreach (var video in _videos) {
                 // The index is copied for each button so every closure reports its own position.
                 var index = last;
                 
                 // Alpha and scale are reset because an earlier Blink or Off may have changed them.
-                cell.GetComponent<UIWidget>().alpha = 1f;
-                cell.transform.localScale = new Vector3(1f, 1f, 1f);
-                cell.Listen(() => {
+                video.GetComponent<UIWidget>().alpha = 1f;
+                video.transform.localScale = new Vector3(1f, 1f, 1f);
+                video.Listen(() => {
                     onVideo.Invoke(index);
                 });
                 
-                cell.Activate();
+                video.Activate();
                 last += 1;
             }
         }

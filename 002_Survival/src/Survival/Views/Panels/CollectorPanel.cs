@@ -25,18 +25,18 @@ namespace Survival.Views.Panels {
 
             int last = 0;
             
-            foreach (var cell in _videos) {
+            foreach (var video in _videos) {
                 // The index is captured for each button so onOpenCell receives the right cell
                 // position.
                 var index = last;
                 
-                cell.GetComponent<UIWidget>().alpha = 1f;
-                cell.transform.localScale = new UnityEngine.Vector3(1f, 1f, 1f);
-                cell.Listen(() => {
+                video.GetComponent<UIWidget>().alpha = 1f;
+                video.transform.localScale = new UnityEngine.Vector3(1f, 1f, 1f);
+                video.Listen(() => {
                     onOpenCell.Invoke(index);
                 });                
                 
-                cell.Activate();
+                video.Activate();
                 last += 1;
             }
         }

@@ -122,9 +122,9 @@ namespace Survival.Views.Panels {
                 var current = index;
 
                 if (_recipes.Count <= current) {
-                    var prefab = Instantiate(_recipePrefab, _recipesContainer, false);
-                    _container.InjectGameObject(prefab.gameObject);
-                    _recipes.Add(prefab);
+                    var card = Instantiate(_recipePrefab, _recipesContainer, false);
+                    _container.InjectGameObject(card.gameObject);
+                    _recipes.Add(card);
                 }
                 
                 _recipes[current].gameObject.SetActive(true);

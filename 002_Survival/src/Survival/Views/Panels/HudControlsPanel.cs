@@ -108,11 +108,11 @@ namespace Survival.Views.Panels
             }
         }
 
-        private void OnLookDone(string obj)
+        private void OnLookDone(string step)
         {
             // Only the "Look" step ends look listening; other step names pass through and the
             // handler stays registered.
-            if (obj == "Look")
+            if (step == "Look")
             {
                 LookTouchpad.StopLook();
                 if (_listenStep)
@@ -175,9 +175,9 @@ namespace Survival.Views.Panels
             }
         }
 
-        public void OnScreenStateChange(ScreenState obj)
+        public void OnScreenStateChange(ScreenState state)
         {
-             _opened = obj;
+             _opened = state;
             // Any open screen state stops stick movement so the player does not keep walking
             // behind a window.
             if(_opened != ScreenState.none)

@@ -129,13 +129,13 @@ namespace Survival.Views.Panels
             int i = 0;
             foreach (var r in _recipies)
             {
-                var go = _stationRecipies[i];
+                var cell = _stationRecipies[i];
                 // New cells come from the DI container so their injected fields are filled; reused
                 // cells are set again and re-listened.
-                if(go == null) 
+                if(cell == null) 
                 {
                     Ingredient ingr = r.Result[0];
-                    GameObject tmp = (GameObject)_container.InstantiatePrefab(_recieptIcon, _gridReciepts.transform);
+                    GameObject tmp = _container.InstantiatePrefab(_recieptIcon, _gridReciepts.transform);
                     var item = tmp.GetComponent<RecipieCell>();
                     item.Set(r, r.CanCreate(_backpackStorage.Cells));
 
@@ -143,7 +143,7 @@ namespace Survival.Views.Panels
                     // not the final loop value.
                     var index = i;
                     item.Listen(() => _onRecieptSelect(index));
-                    go = item;
+                    cell = item;
                 }
                 else
                 {
@@ -153,10 +153,10 @@ namespace Survival.Views.Panels
 
                     var index = i;
                     item.Listen(() => _onRecieptSelect(index));
-                    go.gameObject.SetActive(true);
+                    cell.gameObject.SetActive(true);
                 }
 
-                _stationRecipies[i] = go;
+                _stationRecipies[i] = cell;
                 i++;
             }
 

@@ -72,10 +72,10 @@ namespace Survival.Views.Panels
                 {
                     // Slots are created only when the pool is too short, injected, and start
                     // deselected.
-                    var prefab = UnityEngine.Object.Instantiate(_recipePrefab, _recipesContainer, false);
-                    _container.InjectGameObject(prefab.gameObject);
-                    prefab.Deselect();
-                    _recipes.Add(prefab);
+                    var slot = UnityEngine.Object.Instantiate(_recipePrefab, _recipesContainer, false);
+                    _container.InjectGameObject(slot.gameObject);
+                    slot.Deselect();
+                    _recipes.Add(slot);
                 }
 
                 _recipes[i].gameObject.SetActive(true);

@@ -172,14 +172,12 @@ namespace Survival.Views.Panels
             
             for (int i = 0; i < storage.Cells.Length; i++)
             {
-                int index = i;
-                // The index is copied per cell so each widget reports its own position.
                 GameObject go = Instantiate(container.CellPrefab, container.CellsGrid.transform);
 
-                DraggableItemCell pim = go.GetComponent<DraggableItemCell>();
-                pim.Listen(index, onClick, onDrag, _dragItem, storage);
+                DraggableItemCell cell = go.GetComponent<DraggableItemCell>();
+                cell.Listen(i, onClick, onDrag, _dragItem, storage);
 
-                container.Cells[i] = pim;
+                container.Cells[i] = cell;
             }
 
             container.CellsGrid.Reposition();
