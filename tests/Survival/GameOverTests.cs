@@ -18,7 +18,7 @@ using Zenject;
 
 namespace Tests.Survival
 {
-    // S4 to S7: the game-over windows in the installer-built Game scene, opened by their signals.
+    // The game-over windows in the installer-built Game scene, opened by their signals.
     public class GameOverTests
     {
         private DiContainer _container;

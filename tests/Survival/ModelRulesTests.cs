@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Tests
 {
-    // The rules of the game's models that the jobs' tests don't reach: crafting, inventory, selection, station, statistics, quests.
+    // The rules of the game's models that the scene tests don't reach: crafting, inventory, selection, station, statistics, quests.
     public class ModelRulesTests
     {
         private readonly Items _items = new Items();

@@ -24,7 +24,7 @@ namespace Tests.Survival
             return Scenes.Build("Game").Container;
         }
 
-        private static T F<T>(object target, string field) => Inspector.Get<T>(target, field);
+        private static T Get<T>(object target, string field) => Inspector.Get<T>(target, field);
 
         private static T Make<T>(string name) where T : Component => Placeholder.Create<T>(name, Scenes.Root.transform);
 
@@ -118,10 +118,10 @@ namespace Tests.Survival
             {
                 Inspector.Set(box, "_curve" + curve, AnimationCurve.Linear(0f, 0f, 1f, 1f));
             }
-            var sprite = F<UISprite>(box, "_box");
-            var top = F<UISprite>(box, "_top");
-            var item = F<UISprite>(box, "_item");
-            var count = F<UISprite>(box, "_count");
+            var sprite = Get<UISprite>(box, "_box");
+            var top = Get<UISprite>(box, "_top");
+            var item = Get<UISprite>(box, "_item");
+            var count = Get<UISprite>(box, "_count");
             var clicks = new List<int>();
             var completed = 0;
 
@@ -166,12 +166,12 @@ namespace Tests.Survival
             var leftRect = Rect("left", info.transform);
             Inspector.Set(info, "_left", leftRect);
             Inspector.Set(info, "_right", Rect("right", info.transform));
-            var anchor = F<UIAnchor>(info, "_anchor");
+            var anchor = Get<UIAnchor>(info, "_anchor");
             var left = 0;
             info.Listen(() => left++, () => { });
 
             info.Set("wood", "Wood", "Material", "A log", 3, 2.5f, "Use", "Drop");
-            Assert.Equal("2.5 kg.", F<UILabel>(info, "_weight").text);
+            Assert.Equal("2.5 kg.", Get<UILabel>(info, "_weight").text);
             Assert.Equal("Use", leftRect.GetComponentInChildren<UILabel>().text);
             info.Show();
             Engine.Run(0.6f);
@@ -192,14 +192,14 @@ namespace Tests.Survival
             var container = Game();
             var view = container.Resolve<StatisticsView>();
             view.gameObject.SetActive(true);
-            var rows = F<LeaderEntry[]>(view, "_leadersList");
+            var rows = Get<LeaderEntry[]>(view, "_leadersList");
             var entries = new[]
             {
                 new LeaderboardEntry { Position = 4, Nickname = "ann", Score = 300 },
                 new LeaderboardEntry { Position = 5, Nickname = "YOU", Score = 137, User = true },
             };
-            var value = F<UIWidget[]>(view, "_elements")[2].transform.GetChild(1).GetComponent<UILabel>();
-            var next = F<UISprite>(view, "_next");
+            var value = Get<UIWidget[]>(view, "_elements")[2].transform.GetChild(1).GetComponent<UILabel>();
+            var next = Get<UISprite>(view, "_next");
 
             view.Show(entries, new long[] { 30, 2, 5, 100 });
             Engine.Run(0.5f);
@@ -208,17 +208,17 @@ namespace Tests.Survival
             Engine.Run(10f);
             Assert.Equal("5", value.text);
             Assert.Equal(1f, value.alpha);
-            Assert.Equal("137", F<UILabel>(view, "_score").text);
+            Assert.Equal("137", Get<UILabel>(view, "_score").text);
             Assert.Equal(1f, next.alpha);
             Assert.Equal(new Vector3(0f, -140f, 0f), next.transform.localPosition);
-            Assert.Equal(Color.red, F<UILabel>(rows[1], "_nickname").color);
-            Assert.NotEqual(Color.red, F<UILabel>(rows[0], "_nickname").color);
+            Assert.Equal(Color.red, Get<UILabel>(rows[1], "_nickname").color);
+            Assert.NotEqual(Color.red, Get<UILabel>(rows[0], "_nickname").color);
 
             var simple = container.Resolve<StatisticsSimpleView>();
             simple.gameObject.SetActive(true);
             simple.Show(new long[] { 65, 3, 12 });
-            Assert.Equal("3", F<UILabel>(simple, "_sharkKills").text);
-            Assert.Equal("12", F<UILabel>(simple, "_resource").text);
+            Assert.Equal("3", Get<UILabel>(simple, "_sharkKills").text);
+            Assert.Equal("12", Get<UILabel>(simple, "_resource").text);
 
             var hidden = 0;
             view.Hide(() => hidden++);
@@ -236,8 +236,8 @@ namespace Tests.Survival
             Game();
             var round = Make<RoundStat>("round");
             Inspector.Set(round, "_gradient", Ramp(Color.black, Color.white));
-            var percent = F<UILabel>(round, "_percent");
-            var bar = F<UISprite>(round, "_bar");
+            var percent = Get<UILabel>(round, "_percent");
+            var bar = Get<UISprite>(round, "_bar");
             round.Set("wood", "Wood", 1.5f);
             Assert.Equal(1f, bar.fillAmount);
             Assert.Equal("100%", percent.text);
@@ -245,21 +245,21 @@ namespace Tests.Survival
             Assert.Equal("99%", percent.text);
             round.Set(-0.5f);
             Assert.Equal("0%", percent.text);
-            Gray(0f, F<UILabel>(round, "_name").color);
+            Gray(0f, Get<UILabel>(round, "_name").color);
 
             var queue = Make<QueueWidget>("queue");
             Inspector.Set(queue, "_gradient", Ramp(Color.black, Color.white));
             Inspector.Set(queue, "_totalGradient", Ramp(Color.white, Color.black));
             queue.Set("wood", "3", 1.5f, 0.25f);
-            Assert.Equal(1f, F<UISprite>(queue, "_current").fillAmount);
-            Assert.Equal(0.25f, F<UISprite>(queue, "_total").fillAmount);
-            Gray(0.75f, F<UISprite>(queue, "_total").color);
+            Assert.Equal(1f, Get<UISprite>(queue, "_current").fillAmount);
+            Assert.Equal(0.25f, Get<UISprite>(queue, "_total").fillAmount);
+            Gray(0.75f, Get<UISprite>(queue, "_total").color);
 
             var mini = Make<MiniStats>("mini");
             Inspector.Set(mini, "_coloring", Ramp(Color.black, Color.white));
             mini.Set(0.6f);
-            Gray(0.6f, F<UISprite>(mini, "_icon").color);
-            Assert.Equal("60", F<UILabel>(mini, "_amount").text);
+            Gray(0.6f, Get<UISprite>(mini, "_icon").color);
+            Assert.Equal("60", Get<UILabel>(mini, "_amount").text);
         }
 
         [Fact]
@@ -271,13 +271,13 @@ namespace Tests.Survival
             var status = new PlayerStatus();
             status.Hunger.SetValue(40);
             widget.Refresh(status);
-            Assert.Equal("40/100", F<UILabel>(stats[1], "_amount").text);
+            Assert.Equal("40/100", Get<UILabel>(stats[1], "_amount").text);
 
-            F<UILabel>(stats[0], "_amount").text = "";
+            Get<UILabel>(stats[0], "_amount").text = "";
             status.Thirst.SetValue(25);
             widget.Refresh(status);
-            Assert.Equal("", F<UILabel>(stats[0], "_amount").text);
-            Assert.Equal("25/100", F<UILabel>(stats[2], "_amount").text);
+            Assert.Equal("", Get<UILabel>(stats[0], "_amount").text);
+            Assert.Equal("25/100", Get<UILabel>(stats[2], "_amount").text);
 
             var multi = Make<MultiSlider>("multi");
             Inspector.Set(multi, "_startValue", 0.3f);
@@ -309,7 +309,7 @@ namespace Tests.Survival
             hunger.SetValue(15);
             grid.Refresh(hunger);
             Assert.True(icons[0].gameObject.activeSelf);
-            Gray(0.5f, F<UISprite>(icons[0], "_sprite").color);
+            Gray(0.5f, Get<UISprite>(icons[0], "_sprite").color);
             Assert.Equal(1, icons[0].transform.GetSiblingIndex());
 
             thirst.SetValue(30);
@@ -324,7 +324,7 @@ namespace Tests.Survival
             Game();
             var reward = Make<RewardIcon>("reward");
             reward.Set("wood", "x3");
-            Assert.Equal(40, F<UISprite>(reward, "_icon").width);
+            Assert.Equal(40, Get<UISprite>(reward, "_icon").width);
 
             var slot = Make<RecipeSlot>("slot");
             var selected = new List<int>();
@@ -333,12 +333,12 @@ namespace Tests.Survival
             UICamera.Click(slot.gameObject);
             Assert.Equal(new[] { 4 }, selected);
             slot.Deselect();
-            Assert.False(F<UISprite>(slot, "_selection").gameObject.activeSelf);
+            Assert.False(Get<UISprite>(slot, "_selection").gameObject.activeSelf);
 
             var element = Make<StationRecipeElement>("element");
             element.Set(new[] { Item("Wheat", 3), Item("Wood", 1) }, new[] { Item("Bread", 2) });
-            Assert.Equal("wheat", F<UISprite>(element, "_consume").spriteName);
-            Assert.Equal("2", F<UILabel>(element, "_quantity").text);
+            Assert.Equal("wheat", Get<UISprite>(element, "_consume").spriteName);
+            Assert.Equal("2", Get<UILabel>(element, "_quantity").text);
         }
 
         [Fact]
@@ -348,23 +348,23 @@ namespace Tests.Survival
             Engine.BeginLoad();
             var list = Make<UIScrollView>("list");
             var cell = Placeholder.Create<RecipieCell>("cell", list.transform);
-            var grid = F<UIGrid>(cell, "_resourceGrid");
+            var grid = Get<UIGrid>(cell, "_resourceGrid");
             var slots = new IconAspected[3];
             for (var i = 0; i < slots.Length; i++) slots[i] = Placeholder.Create<IconAspected>("slot" + i, grid.transform);
             container.InjectGameObject(cell.gameObject);
             Engine.EndLoad();
-            Assert.Same(list, F<UIDragScrollView>(cell, "_scroll").scrollView);
+            Assert.Same(list, Get<UIDragScrollView>(cell, "_scroll").scrollView);
 
             cell.Set(new StationRecipe { Consume = new[] { Item("Wood", 2), Item("Stone", 1) }, Result = new[] { Item("Plank", 1) } }, false);
-            Assert.Equal("plank", F<UISprite>(cell, "_recipieIcon").spriteName);
-            Assert.Equal("Plank", F<UILabel>(cell, "_recipieLable").text);
-            Assert.Equal("stone", F<UISprite>(slots[1], "_icon").spriteName);
+            Assert.Equal("plank", Get<UISprite>(cell, "_recipieIcon").spriteName);
+            Assert.Equal("Plank", Get<UILabel>(cell, "_recipieLable").text);
+            Assert.Equal("stone", Get<UISprite>(slots[1], "_icon").spriteName);
             Assert.False(slots[2].gameObject.activeSelf);
-            Assert.True(F<UISprite>(cell, "_blockedSprite").gameObject.activeSelf);
+            Assert.True(Get<UISprite>(cell, "_blockedSprite").gameObject.activeSelf);
 
             cell.Set(new StationRecipe { Consume = new[] { Item("Wheat", 3) }, Result = new[] { Item("Bread", 1) } });
             Assert.False(slots[1].gameObject.activeSelf);
-            Assert.False(F<UISprite>(cell, "_blockedSprite").gameObject.activeSelf);
+            Assert.False(Get<UISprite>(cell, "_blockedSprite").gameObject.activeSelf);
         }
 
         [Fact]
@@ -374,28 +374,28 @@ namespace Tests.Survival
             var header = Make<Header>("header");
             var calls = new List<string>();
             header.Listen(() => calls.Add("next"), () => calls.Add("previous"));
-            UICamera.Click(F<RectButton>(header, "_buttonPrevious").gameObject);
+            UICamera.Click(Get<RectButton>(header, "_buttonPrevious").gameObject);
 
             var info = Make<Info>("info");
             var slots = Scenes.Slots<global::Survival.Widgets.Craft.Ingredient>(info, "_ingredients", 3);
             info.Listen(() => calls.Add("plus"), () => calls.Add("minus"), () => calls.Add("craft"));
-            UICamera.Click(F<RectButton>(info, "_craft").gameObject);
+            UICamera.Click(Get<RectButton>(info, "_craft").gameObject);
             Assert.Equal(new[] { "previous", "craft" }, calls);
             info.Count(4, 1.26f);
-            Assert.Equal("1.3", F<UILabel>(info, "_weight").text);
+            Assert.Equal("1.3", Get<UILabel>(info, "_weight").text);
             var hook = Array.Find(container.Resolve<Items>().Recipes, x => x.Uid == "Hook").Ingredients;
             info.Ingredients(hook, 3);
-            Assert.Equal("3", F<UILabel>(slots[1], "_count").text);
+            Assert.Equal("3", Get<UILabel>(slots[1], "_count").text);
             Assert.False(slots[2].gameObject.activeSelf);
             info.Ingredients(hook, 0);
-            Assert.Equal("1", F<UILabel>(slots[0], "_count").text);
+            Assert.Equal("1", Get<UILabel>(slots[0], "_count").text);
 
             var list = Make<List>("list");
-            var table = F<UITable>(list, "_container");
+            var table = Get<UITable>(list, "_container");
             var labels = new UILabel[3];
             for (var i = 0; i < labels.Length; i++) labels[i] = Placeholder.Create<UILabel>("label" + i, table.transform);
             Inspector.Set(list, "_labels", labels);
-            var chosen = F<UILabel>(list, "_selected");
+            var chosen = Get<UILabel>(list, "_selected");
             chosen.transform.SetParent(table.transform, false);
             var clicked = new List<int>();
             list.Listen(clicked.Add);
@@ -414,17 +414,17 @@ namespace Tests.Survival
             list.Unselect();
             Assert.True(labels[0].gameObject.activeSelf);
             Assert.False(chosen.gameObject.activeSelf);
-            Assert.False(F<UISprite>(list, "_selectedRect").gameObject.activeSelf);
+            Assert.False(Get<UISprite>(list, "_selectedRect").gameObject.activeSelf);
         }
 
         [Fact]
         public void ButtonsClickWithSoundOnlyWithAClipAndShowLoading()
         {
             var container = Game();
-            var played = F<AudioSource>(UnityEngine.Object.FindObjectOfType<AudioPlayer>(), "_source").Played;
+            var played = Get<AudioSource>(UnityEngine.Object.FindObjectOfType<AudioPlayer>(), "_source").Played;
             var button = Make<SimpleButton>("button");
             container.InjectGameObject(button.gameObject);
-            var clip = F<AudioClip>(button, "_onClickSound");
+            var clip = Get<AudioClip>(button, "_onClickSound");
             var clicks = 0;
             var press = new List<bool>();
             button.Listen(() => clicks++, press.Add);
@@ -438,9 +438,9 @@ namespace Tests.Survival
 
             var load = Make<LoadButton>("load");
             Engine.Run(0.05f);
-            Assert.False(F<GameObject>(load, "_loading").activeSelf);
+            Assert.False(Get<GameObject>(load, "_loading").activeSelf);
             load.IsLoading(true);
-            Assert.True(F<GameObject>(load, "_loading").activeSelf);
+            Assert.True(Get<GameObject>(load, "_loading").activeSelf);
 
             var plain = Make<RealSimpleButton>("plain");
             plain.Listen(() => clicks++);
@@ -451,9 +451,9 @@ namespace Tests.Survival
             var tab = Make<IconTab>("tab");
             Inspector.Set(tab, "_colors", Ramp(Color.black, Color.white));
             tab.Select();
-            Gray(1f, F<UISprite>(tab, "_icon").color);
+            Gray(1f, Get<UISprite>(tab, "_icon").color);
             tab.Deselect();
-            Gray(0f, F<UISprite>(tab, "_icon").color);
+            Gray(0f, Get<UISprite>(tab, "_icon").color);
 
             var blink = Make<BlinkButton>("blink");
             blink.Blink();
